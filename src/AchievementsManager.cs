@@ -56,90 +56,90 @@ public class AchievementsManager : MonoBehaviour
 		m_achievementShareText = new string[ length ];
 		m_CompletionArray = new float[ length ];
 		
-		m_achievementShareText[(int)eAchievement.GotPhoneNumber]				="I just pulled a big one in Leisure Suit Larry: Reloaded. (A jackpot! What were you thinking?)";
-		m_achievementShareText[(int)eAchievement.PuzzlesInRowOutsideMin]		="I just got drunk as hell in Leisure Suit Larry: Reloaded. (No, I'm not driving!)";
-		m_achievementShareText[(int)eAchievement.QualityControlBuboy]			="I just took the phone sex quiz in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.QualityControlPornoStore]		="I just did something so weird in Leisure Suit Larry: Reloaded that I refuse to share it with you!";
-		m_achievementShareText[(int)eAchievement.QualityControlDisco]			="I'm now wearing a condom in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.QualityControlCasino]			="I just lost my virginity in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.QualityControlOmni]			="I just played \"Angry Broads\" in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.Cheapskate]					="I just achieved the \"Cheapskate Ladykiller\" level in Leisure Suit Larry: Reloaded - for no good reason.";
-		m_achievementShareText[(int)eAchievement.Blackout]						="I just escaped from some bed tie-downs in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.BlackoutCredits]				="I just discovered the secret credits screen in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.DiedInRealLife]				="Olga and I just had, uh, something in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.MuseumDirectorsDaughter]		="I just gave Adam something he doesn't seem to need in Leisure Suit Larry: Re-loaded.";
-		m_achievementShareText[(int)eAchievement.LawyersDaughter]				="I just revealed Eve in all her glory in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.ObedientStudent]				="I just listened to every damn joke the comedian knows in Leisure Suit Larry: Reloaded ";
-		m_achievementShareText[(int)eAchievement.LifeguardsDate]				="I just completed the Larrywood Walk of Shame in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.HotelDeskMerchandiseGuy]		="I just died every which way in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.BartendersDaughter]			="I just finished Leisure Suit Larry: Reload-ed without once begging. (For money!)";
-		m_achievementShareText[(int)eAchievement.HookerOnBeach]					="I just earned another weird accomplishment in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.HookerInApartment]				="I just made it all the way through Leisure Suit Larry: Reloaded without getting peed on once!";
-		m_achievementShareText[(int)eAchievement.PimpMessingWithInventory]		="I just distracted the pimp in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.Pork]							="I just Dumpster-dived in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.PoorAccounting]				="I just made a pig of myself in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.BadAlcohol]					="I just gave away some good wine in Leisure Suit Larry: Reloaded. Why?";
-		m_achievementShareText[(int)eAchievement.BoughtCondom]					="I just bought a condom at the Come 'n' Go in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.GangBanger]					="I just explored a blowhole in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.IceCrimes]						="I just used some discarded drug paraphernalia in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.LoveMatch]						="I just earned \"Mixologist\" level in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.MoneyMoney]					="I just got down with Fawn in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.FridgateMan]					="I'm on my way to the Honeymoon Suite in Leisure Suit Larry: Reloaded - and I'm not alone!";
-		m_achievementShareText[(int)eAchievement.PartyBust]						="I just did a little breaking and entering in Leisure Suit Larry: Reloaded - but in a good way!";
-		m_achievementShareText[(int)eAchievement.RoyalFlush]					="I just committed a felony in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.ScarecrowInBoxingRing]			="I just repaired an inflatable woman in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.GettingTailgated]				="I just rode Olga in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.GameCompleted]					="I just finished Leisure Suit Larry: Reloaded!";
-		m_achievementShareText[(int)eAchievement.BlackoutPeed]					="I just got peed on in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.Arrested]						="I just got busted for indecent exposure in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.BlackoutSquished]				="I just died a horrible death in Leisure Suit Larry: Reloaded. (I'm so proud.)";
-		m_achievementShareText[(int)eAchievement.BlackoutUnprotectedSex]		="I just had unprotected sex with the hooker in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.BlackoutMugging]				="I just got mugged in Leisure Suit Larry: Reloaded.";
-		m_achievementShareText[(int)eAchievement.BlackoutTruckHit]				="I just walked into traffic in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.Yankmaster]				="I just pulled a big one in Leisure Suit Larry: Reloaded. (A jackpot! What were you thinking?)";
+		m_achievementShareText[(int)eAchievement.ThankYouSir]		="I just got drunk as hell in Leisure Suit Larry: Reloaded. (No, I'm not driving!)";
+		m_achievementShareText[(int)eAchievement.NoBoundaries]			="I just took the phone sex quiz in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.TheOldAndTheHopeless]		="I just did something so weird in Leisure Suit Larry: Reloaded that I refuse to share it with you!";
+		m_achievementShareText[(int)eAchievement.SafeCitizen]			="I'm now wearing a condom in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.PrettyGrossWoman]			="I just lost my virginity in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.YouLoveThisGame]			="I just played \"Angry Broads\" in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.CheapskateLadykiller]					="I just achieved the \"Cheapskate Ladykiller\" level in Leisure Suit Larry: Reloaded - for no good reason.";
+		m_achievementShareText[(int)eAchievement.SecretAgentMan]						="I just escaped from some bed tie-downs in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.CreditWatch]				="I just discovered the secret credits screen in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.SomethingToTell]				="Olga and I just had, uh, something in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.HeyIsThisYours]		="I just gave Adam something he doesn't seem to need in Leisure Suit Larry: Re-loaded.";
+		m_achievementShareText[(int)eAchievement.YesYesYes]				="I just revealed Eve in all her glory in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.IsThatAllThereIs]				="I just listened to every damn joke the comedian knows in Leisure Suit Larry: Reloaded ";
+		m_achievementShareText[(int)eAchievement.ICanWalkTheWalk]				="I just completed the Larrywood Walk of Shame in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.IsThisSomething]		="I just died every which way in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.FiscallyResponsible]			="I just finished Leisure Suit Larry: Reload-ed without once begging. (For money!)";
+		m_achievementShareText[(int)eAchievement.WholeLottaShakin]					="I just earned another weird accomplishment in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.OrderOfTheWhitePants]				="I just made it all the way through Leisure Suit Larry: Reloaded without getting peed on once!";
+		m_achievementShareText[(int)eAchievement.CableSvengali]		="I just distracted the pimp in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.ToolGrabber]							="I just Dumpster-dived in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.ThatllDoPig]				="I just made a pig of myself in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.EnablerOfTheYear]					="I just gave away some good wine in Leisure Suit Larry: Reloaded. Why?";
+		m_achievementShareText[(int)eAchievement.LubberBand]					="I just bought a condom at the Come 'n' Go in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.NotWithMyWhale]					="I just explored a blowhole in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.MakingFriends]						="I just used some discarded drug paraphernalia in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.FrontierPharmacist]						="I just earned \"Mixologist\" level in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.UnexpectedDiscoStud]					="I just got down with Fawn in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.WeWouldveBroughtAGift]					="I'm on my way to the Honeymoon Suite in Leisure Suit Larry: Reloaded - and I'm not alone!";
+		m_achievementShareText[(int)eAchievement.LawAndOrder1]						="I just did a little breaking and entering in Leisure Suit Larry: Reloaded - but in a good way!";
+		m_achievementShareText[(int)eAchievement.LawAndOrder2]					="I just committed a felony in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.HandyToHaveAround]			="I just repaired an inflatable woman in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.DefyingPhysics]				="I just rode Olga in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.OhMyGod]					="I just finished Leisure Suit Larry: Reloaded!";
+		m_achievementShareText[(int)eAchievement.UrineLuck]					="I just got peed on in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.Busted]						="I just got busted for indecent exposure in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.SwirlieSwanSong]				="I just died a horrible death in Leisure Suit Larry: Reloaded. (I'm so proud.)";
+		m_achievementShareText[(int)eAchievement.NuclearCrotch]		="I just had unprotected sex with the hooker in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.MuggerMayhem]				="I just got mugged in Leisure Suit Larry: Reloaded.";
+		m_achievementShareText[(int)eAchievement.RoadRash]				="I just walked into traffic in Leisure Suit Larry: Reloaded.";
 		
 		// An entry equal to string.Empty skips the online unlock in EarnAchievement.
 		m_GoogleServicesAchievmentID = new string[length];
 
-		m_GoogleServicesAchievmentID[(int)eAchievement.GotPhoneNumber]					="YOUR_ACHIEVEMENT_ID_01";
-		m_GoogleServicesAchievmentID[(int)eAchievement.PuzzlesInRowOutsideMin]			="YOUR_ACHIEVEMENT_ID_02";
-		m_GoogleServicesAchievmentID[(int)eAchievement.QualityControlBuboy]				="YOUR_ACHIEVEMENT_ID_03";
-		m_GoogleServicesAchievmentID[(int)eAchievement.QualityControlPornoStore]		="YOUR_ACHIEVEMENT_ID_04";
-		m_GoogleServicesAchievmentID[(int)eAchievement.QualityControlDisco]				="YOUR_ACHIEVEMENT_ID_05";
-		m_GoogleServicesAchievmentID[(int)eAchievement.QualityControlCasino]			="YOUR_ACHIEVEMENT_ID_06";
-		m_GoogleServicesAchievmentID[(int)eAchievement.QualityControlOmni]				="YOUR_ACHIEVEMENT_ID_07";
-		m_GoogleServicesAchievmentID[(int)eAchievement.Cheapskate]						="YOUR_ACHIEVEMENT_ID_08";
-		m_GoogleServicesAchievmentID[(int)eAchievement.Blackout]						="YOUR_ACHIEVEMENT_ID_09";
-		m_GoogleServicesAchievmentID[(int)eAchievement.BlackoutCredits]					="YOUR_ACHIEVEMENT_ID_10";
-		m_GoogleServicesAchievmentID[(int)eAchievement.DiedInRealLife]					="YOUR_ACHIEVEMENT_ID_11";
-		m_GoogleServicesAchievmentID[(int)eAchievement.MuseumDirectorsDaughter]			="YOUR_ACHIEVEMENT_ID_12";
-		m_GoogleServicesAchievmentID[(int)eAchievement.LawyersDaughter]					="YOUR_ACHIEVEMENT_ID_13";
-		m_GoogleServicesAchievmentID[(int)eAchievement.ObedientStudent]					="YOUR_ACHIEVEMENT_ID_14";
-		m_GoogleServicesAchievmentID[(int)eAchievement.LifeguardsDate]					="YOUR_ACHIEVEMENT_ID_15";
-		m_GoogleServicesAchievmentID[(int)eAchievement.HotelDeskMerchandiseGuy]			="YOUR_ACHIEVEMENT_ID_16";
-		m_GoogleServicesAchievmentID[(int)eAchievement.BartendersDaughter]				="YOUR_ACHIEVEMENT_ID_17";
-		m_GoogleServicesAchievmentID[(int)eAchievement.HookerOnBeach]					="YOUR_ACHIEVEMENT_ID_18";
-		m_GoogleServicesAchievmentID[(int)eAchievement.HookerInApartment]				="YOUR_ACHIEVEMENT_ID_19";
-		m_GoogleServicesAchievmentID[(int)eAchievement.PimpMessingWithInventory]		="YOUR_ACHIEVEMENT_ID_20";
-		m_GoogleServicesAchievmentID[(int)eAchievement.Pork]							="YOUR_ACHIEVEMENT_ID_21";
-		m_GoogleServicesAchievmentID[(int)eAchievement.PoorAccounting]					="YOUR_ACHIEVEMENT_ID_22";
-		m_GoogleServicesAchievmentID[(int)eAchievement.BadAlcohol]						="YOUR_ACHIEVEMENT_ID_23";
-		m_GoogleServicesAchievmentID[(int)eAchievement.BoughtCondom]					="YOUR_ACHIEVEMENT_ID_24";
-		m_GoogleServicesAchievmentID[(int)eAchievement.GangBanger]						="YOUR_ACHIEVEMENT_ID_25";
-		m_GoogleServicesAchievmentID[(int)eAchievement.IceCrimes]						="YOUR_ACHIEVEMENT_ID_26";
-		m_GoogleServicesAchievmentID[(int)eAchievement.LoveMatch]						="YOUR_ACHIEVEMENT_ID_27";
-		m_GoogleServicesAchievmentID[(int)eAchievement.MoneyMoney]						="YOUR_ACHIEVEMENT_ID_28";
-		m_GoogleServicesAchievmentID[(int)eAchievement.FridgateMan]						="YOUR_ACHIEVEMENT_ID_29";
-		m_GoogleServicesAchievmentID[(int)eAchievement.PartyBust]						="YOUR_ACHIEVEMENT_ID_30";
-		m_GoogleServicesAchievmentID[(int)eAchievement.RoyalFlush]						="YOUR_ACHIEVEMENT_ID_31";
-		m_GoogleServicesAchievmentID[(int)eAchievement.ScarecrowInBoxingRing]			="YOUR_ACHIEVEMENT_ID_32";
-		m_GoogleServicesAchievmentID[(int)eAchievement.GettingTailgated]				="YOUR_ACHIEVEMENT_ID_33";
-		m_GoogleServicesAchievmentID[(int)eAchievement.GameCompleted]					="YOUR_ACHIEVEMENT_ID_34";
-		m_GoogleServicesAchievmentID[(int)eAchievement.BlackoutPeed]					="YOUR_ACHIEVEMENT_ID_35";
-		m_GoogleServicesAchievmentID[(int)eAchievement.Arrested]						="YOUR_ACHIEVEMENT_ID_36";
-		m_GoogleServicesAchievmentID[(int)eAchievement.BlackoutSquished]				="YOUR_ACHIEVEMENT_ID_37";
-		m_GoogleServicesAchievmentID[(int)eAchievement.BlackoutUnprotectedSex]			="YOUR_ACHIEVEMENT_ID_38";
-		m_GoogleServicesAchievmentID[(int)eAchievement.BlackoutMugging]					="YOUR_ACHIEVEMENT_ID_39";
-		m_GoogleServicesAchievmentID[(int)eAchievement.BlackoutTruckHit]				="YOUR_ACHIEVEMENT_ID_40";
+		m_GoogleServicesAchievmentID[(int)eAchievement.Yankmaster]					="YOUR_ACHIEVEMENT_ID_01";
+		m_GoogleServicesAchievmentID[(int)eAchievement.ThankYouSir]			="YOUR_ACHIEVEMENT_ID_02";
+		m_GoogleServicesAchievmentID[(int)eAchievement.NoBoundaries]				="YOUR_ACHIEVEMENT_ID_03";
+		m_GoogleServicesAchievmentID[(int)eAchievement.TheOldAndTheHopeless]		="YOUR_ACHIEVEMENT_ID_04";
+		m_GoogleServicesAchievmentID[(int)eAchievement.SafeCitizen]				="YOUR_ACHIEVEMENT_ID_05";
+		m_GoogleServicesAchievmentID[(int)eAchievement.PrettyGrossWoman]			="YOUR_ACHIEVEMENT_ID_06";
+		m_GoogleServicesAchievmentID[(int)eAchievement.YouLoveThisGame]				="YOUR_ACHIEVEMENT_ID_07";
+		m_GoogleServicesAchievmentID[(int)eAchievement.CheapskateLadykiller]						="YOUR_ACHIEVEMENT_ID_08";
+		m_GoogleServicesAchievmentID[(int)eAchievement.SecretAgentMan]						="YOUR_ACHIEVEMENT_ID_09";
+		m_GoogleServicesAchievmentID[(int)eAchievement.CreditWatch]					="YOUR_ACHIEVEMENT_ID_10";
+		m_GoogleServicesAchievmentID[(int)eAchievement.SomethingToTell]					="YOUR_ACHIEVEMENT_ID_11";
+		m_GoogleServicesAchievmentID[(int)eAchievement.HeyIsThisYours]			="YOUR_ACHIEVEMENT_ID_12";
+		m_GoogleServicesAchievmentID[(int)eAchievement.YesYesYes]					="YOUR_ACHIEVEMENT_ID_13";
+		m_GoogleServicesAchievmentID[(int)eAchievement.IsThatAllThereIs]					="YOUR_ACHIEVEMENT_ID_14";
+		m_GoogleServicesAchievmentID[(int)eAchievement.ICanWalkTheWalk]					="YOUR_ACHIEVEMENT_ID_15";
+		m_GoogleServicesAchievmentID[(int)eAchievement.IsThisSomething]			="YOUR_ACHIEVEMENT_ID_16";
+		m_GoogleServicesAchievmentID[(int)eAchievement.FiscallyResponsible]				="YOUR_ACHIEVEMENT_ID_17";
+		m_GoogleServicesAchievmentID[(int)eAchievement.WholeLottaShakin]					="YOUR_ACHIEVEMENT_ID_18";
+		m_GoogleServicesAchievmentID[(int)eAchievement.OrderOfTheWhitePants]				="YOUR_ACHIEVEMENT_ID_19";
+		m_GoogleServicesAchievmentID[(int)eAchievement.CableSvengali]		="YOUR_ACHIEVEMENT_ID_20";
+		m_GoogleServicesAchievmentID[(int)eAchievement.ToolGrabber]							="YOUR_ACHIEVEMENT_ID_21";
+		m_GoogleServicesAchievmentID[(int)eAchievement.ThatllDoPig]					="YOUR_ACHIEVEMENT_ID_22";
+		m_GoogleServicesAchievmentID[(int)eAchievement.EnablerOfTheYear]						="YOUR_ACHIEVEMENT_ID_23";
+		m_GoogleServicesAchievmentID[(int)eAchievement.LubberBand]					="YOUR_ACHIEVEMENT_ID_24";
+		m_GoogleServicesAchievmentID[(int)eAchievement.NotWithMyWhale]						="YOUR_ACHIEVEMENT_ID_25";
+		m_GoogleServicesAchievmentID[(int)eAchievement.MakingFriends]						="YOUR_ACHIEVEMENT_ID_26";
+		m_GoogleServicesAchievmentID[(int)eAchievement.FrontierPharmacist]						="YOUR_ACHIEVEMENT_ID_27";
+		m_GoogleServicesAchievmentID[(int)eAchievement.UnexpectedDiscoStud]						="YOUR_ACHIEVEMENT_ID_28";
+		m_GoogleServicesAchievmentID[(int)eAchievement.WeWouldveBroughtAGift]						="YOUR_ACHIEVEMENT_ID_29";
+		m_GoogleServicesAchievmentID[(int)eAchievement.LawAndOrder1]						="YOUR_ACHIEVEMENT_ID_30";
+		m_GoogleServicesAchievmentID[(int)eAchievement.LawAndOrder2]						="YOUR_ACHIEVEMENT_ID_31";
+		m_GoogleServicesAchievmentID[(int)eAchievement.HandyToHaveAround]			="YOUR_ACHIEVEMENT_ID_32";
+		m_GoogleServicesAchievmentID[(int)eAchievement.DefyingPhysics]				="YOUR_ACHIEVEMENT_ID_33";
+		m_GoogleServicesAchievmentID[(int)eAchievement.OhMyGod]					="YOUR_ACHIEVEMENT_ID_34";
+		m_GoogleServicesAchievmentID[(int)eAchievement.UrineLuck]					="YOUR_ACHIEVEMENT_ID_35";
+		m_GoogleServicesAchievmentID[(int)eAchievement.Busted]						="YOUR_ACHIEVEMENT_ID_36";
+		m_GoogleServicesAchievmentID[(int)eAchievement.SwirlieSwanSong]				="YOUR_ACHIEVEMENT_ID_37";
+		m_GoogleServicesAchievmentID[(int)eAchievement.NuclearCrotch]			="YOUR_ACHIEVEMENT_ID_38";
+		m_GoogleServicesAchievmentID[(int)eAchievement.MuggerMayhem]					="YOUR_ACHIEVEMENT_ID_39";
+		m_GoogleServicesAchievmentID[(int)eAchievement.RoadRash]				="YOUR_ACHIEVEMENT_ID_40";
 
 		// Both flags are set here without waiting for any service callback. In practice, earning
 		// is gated by isLoaded.
@@ -172,7 +172,7 @@ public class AchievementsManager : MonoBehaviour
 			// The panel is shown only in a normal scene. Otherwise the ID is held in aTemp and
 			// polled every 0.2 s until the scene becomes normal. A second earn during polling
 			// overwrites aTemp, so only the latest one is shown.
-			if ( GameManager.GetInstance().GetSceneState() == eSceneState.NormalScene )
+			if ( GameManager.GetInstance().GetSceneState() == eSceneState.Normal )
 			{
 				AchievementPanel.m_This.ShowEarnedAchievement( achievementID );
 			}
@@ -235,7 +235,7 @@ public class AchievementsManager : MonoBehaviour
 	void AchievementInvoke()
 	{
 		// Called by InvokeRepeating. It cancels itself after the first successful show.
-		if ( GameManager.GetInstance().GetSceneState() == eSceneState.NormalScene )
+		if ( GameManager.GetInstance().GetSceneState() == eSceneState.Normal )
 		{
 			AchievementPanel.m_This.ShowEarnedAchievement( aTemp );
 			CancelInvoke( "AchievementInvoke" );

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using MelraNo.Localization;
 
 // <summary>
 //  Handles the age check shown before a new game is started

@@ -17,7 +17,7 @@ public class GameManager : MonoBehaviour
 	public const float m_TransitionTime = 0.5f;
 	private const float m_MaxIrisScale = 1.3f;
 
-	public const eVerbState m_DefaultVerbState = eVerbState.Talk;
+	public const eVerbState m_DefaultVerbState = eVerbState.Say;
 	
 	private static GameManager m_Instance;
     public String m_VersionString = string.Empty;
@@ -697,6 +697,7 @@ public class GameManager : MonoBehaviour
 	
     public void SaveGame(String saveName, Texture2D saveImage)
     {
+		AchievementsManager.GetInstance().SaveAchievments();
 		GameVariables.GetInstance().UpdateString(eGameVariable.InGamePointsEarned, PlayerPrefs.GetString("EarnedPoints"));
 		GameVariables.GetInstance().UpdateInt(eGameVariable.InGamePoints, PlayerPrefs.GetInt("InGamePoints"));
 
@@ -832,6 +833,7 @@ public class GameManager : MonoBehaviour
         File.WriteAllBytes(Application.persistentDataPath + "/" + saveName + ".png", bytes);
 
         Debug.Log(" -- save to cloud " + xmlDoc.InnerText);
+        SaveToCloud(saveName, bytes, xmlDoc);
 	}
 
     private void SaveToCloud(string saveName, byte[] savePNG, XmlDocument saveXML)

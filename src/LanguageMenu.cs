@@ -1,4 +1,5 @@
 using UnityEngine;
+using MelraNo.Localization;
 using System;
 
 /// <summary>

@@ -1,4 +1,5 @@
 using UnityEngine;
+using MelraNo.Localization;
 
 public class TutorialScene : MonoBehaviour
 {
@@ -169,9 +170,9 @@ public class TutorialScene : MonoBehaviour
 		// below. That includes auto-advance, the Escape key and the image animation.
 		if(m_ConfirmationState == eConfirmationState.ConfirmQuit)
 		{
-			if(m_ConfirmationBox.GetResponse() != ConfirmationBox.eConfirmationResponse.NONE)
+			if(m_ConfirmationBox.GetResponse() != (int)ConfirmationBox.eConfirmationResponse.NONE)
 			{
-				if(m_ConfirmationBox.GetResponse() == ConfirmationBox.eConfirmationResponse.YES)
+				if(m_ConfirmationBox.GetResponse() == (int)ConfirmationBox.eConfirmationResponse.YES)
 				{
 					Exit();
 				}
@@ -213,7 +214,7 @@ public class TutorialScene : MonoBehaviour
 		// during the transition in. The flag makes this happen only once.
 		if(m_ShowFirstLine)
 		{
-			if(GameManager.GetInstance().GetSceneState() == eSceneState.Active)
+			if(GameManager.GetInstance().GetSceneState() == eSceneState.Normal)
 			{
 				m_ShowFirstLine = false;
 				TutorialNext();
@@ -223,7 +224,7 @@ public class TutorialScene : MonoBehaviour
 		// The same auto-advance rule appears in ShowText for lines that have no clip. Keep the two
 		// conditions the same.
 		if ((GameManager.GetInstance().GetDialogueToggle() == eDialogueToggle.VoiceOnly) ||
-			(GameManager.GetInstance().GetDialogueToggle() == eDialogueToggle.SubtitlesOn && GameManager.GetInstance().IsDialogueAutoAdvOn()))
+			(GameManager.GetInstance().GetDialogueToggle() == eDialogueToggle.VoicedSubtitles && GameManager.GetInstance().IsDialogueAutoAdvOn()))
 		{
 			if ((m_VoiceOver != null) && (m_VoiceOver.clip != null))
 			{
@@ -812,7 +813,7 @@ public class TutorialScene : MonoBehaviour
 			m_SpriteText.transform.localPosition = new Vector3(0.0f, yPos, 0.0f);
 		
 			if ((GameManager.GetInstance().GetDialogueToggle() == eDialogueToggle.VoiceOnly) ||
-				(GameManager.GetInstance().GetDialogueToggle() == eDialogueToggle.SubtitlesOn && GameManager.GetInstance().IsDialogueAutoAdvOn()))
+				(GameManager.GetInstance().GetDialogueToggle() == eDialogueToggle.VoicedSubtitles && GameManager.GetInstance().IsDialogueAutoAdvOn()))
 			{
 				// A line without a clip has no audio end to wait for, so a 4-second timer advances
 				// it instead.

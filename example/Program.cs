@@ -1,0 +1,98 @@
+using System;
+using UnityEngine;
+
+// --------------------------------------------
+//
+// Does the engine's part: boots the startup objects and the main menu,
+// runs frames and obeys commands typed on standard input.
+//
+// --------------------------------------------
+public static class Program
+{
+	const int m_FramesPerCommand = 30;
+
+	public static int Main(string[] args)
+	{
+		Scenes.RegisterAll();
+		EngineHost.Boot("MainMenu", Scenes.Startup);
+		EngineHost.RunFrames(m_FramesPerCommand);
+
+		string line;
+		while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			if (line.Trim().Length > 0)
+			{
+				Console.WriteLine("> " + line.Trim());
+				if (!Run(line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries)))
+				{
+					break;
+				}
+			}
+		}
+		PlayerPrefs.Save();
+		return 0;
+	}
+
+	// press <object> <method> | press <control> | type <field> <text> | key <KeyCode> | hold <KeyCode> | release <KeyCode>
+	// click [x y] | frames <n> | look <object> | scene | quit
+	static bool Run(string[] cmd)
+	{
+		switch (cmd[0])
+		{
+		case "press":
+			GameObject control = cmd.Length > 2 ? UIManager.FindControl(cmd[1], cmd[2]) : GameObject.Find(cmd[1]);
+			Console.WriteLine(control == null ? "no such control" : (UIManager.Press(control) ? "pressed " : "ignored ") + control.name);
+			break;
+		case "type":
+			GameObject field = GameObject.Find(cmd[1]);
+			Console.WriteLine(field == null ? "no such field" : "text: " + (UIManager.Type(field, cmd.Length > 2 ? cmd[2] : "") ? field.GetComponent<UITextField>().Text : "(ignored)"));
+			break;
+		case "key":
+			EngineHost.PressKey(Key(cmd[1]));
+			break;
+		case "hold":
+		case "release":
+			EngineHost.HoldKey(Key(cmd[1]), cmd[0] == "hold");
+			break;
+		case "click":
+			EngineHost.Click(cmd.Length > 2 ? new Vector2(float.Parse(cmd[1]), float.Parse(cmd[2])) : new Vector2(Screen.width / 2, Screen.height / 2));
+			break;
+		case "frames":
+			EngineHost.RunFrames(int.Parse(cmd[1]));
+			return !EngineHost.QuitRequested;
+		case "look":
+			Look(GameObject.Find(cmd[1]));
+			return true;
+		case "scene":
+			Console.WriteLine("scene: " + Application.loadedLevelName + " (" + GameManager.GetInstance().GetSceneState() + ")");
+			return true;
+		case "quit":
+			return false;
+		default:
+			Console.WriteLine("unknown command: " + cmd[0]);
+			return true;
+		}
+		EngineHost.RunFrames(m_FramesPerCommand);
+		return !EngineHost.QuitRequested;
+	}
+
+	// prints what a player would see of an object: shown or not, its panel, its text
+	static void Look(GameObject go)
+	{
+		if (go == null)
+		{
+			Console.WriteLine("nothing named so");
+			return;
+		}
+		UIBistateInteractivePanel panel = go.GetComponent<UIBistateInteractivePanel>();
+		SpriteText text = go.GetComponent<SpriteText>() ?? go.GetComponentInChildren<SpriteText>();
+		UIStateToggleBtn toggle = go.GetComponent<UIStateToggleBtn>();
+		Console.WriteLine(go.name + ": " + (go.activeInHierarchy ? "active" : "inactive") + (panel == null ? "" : panel.IsShowing ? ", showing" : ", hidden")
+			+ (toggle == null ? "" : ", state " + toggle.StateName) + (text == null ? "" : ", text \"" + text.text + "\""));
+	}
+
+	static KeyCode Key(string name)
+	{
+		return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
+	}
+}

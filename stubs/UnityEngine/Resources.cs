@@ -1,0 +1,195 @@
+// Part of the stand-in for the game engine: Resources.Load (files under <app folder>/Resources), TextAsset,
+// WWW (file:// reads only, done at once) and WWWForm.
+using System;
+using System.Buffers.Binary;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+	public class TextAsset : Object
+	{
+		private readonly byte[] m_Bytes;
+
+		public TextAsset() : this("")
+		{
+		}
+
+		public TextAsset(string text) => m_Bytes = Encoding.UTF8.GetBytes(text);
+		internal TextAsset(byte[] bytes) => m_Bytes = bytes;
+		public byte[] bytes => m_Bytes;
+		public string text => Resources.Decode(m_Bytes);
+	}
+
+	public static class Resources
+	{
+		private static readonly string[] s_Extensions = { ".txt", ".xml", ".csv", ".json", ".bytes", ".wav", ".ogg", ".png" };
+
+		// path is relative to the Resources folder, without extension; null when no such file.
+		public static Object Load(string path)
+		{
+			string basePath = Path.Combine(AppContext.BaseDirectory, "Resources", path.Replace('/', Path.DirectorySeparatorChar));
+			foreach (string ext in s_Extensions)
+			{
+				string file = basePath + ext;
+				if (!File.Exists(file))
+				{
+					continue;
+				}
+				byte[] data = File.ReadAllBytes(file);
+				Object result;
+				if (ext == ".wav")
+				{
+					result = new AudioClip { length = WavLength(data) };
+				}
+				else if (ext == ".ogg")
+				{
+					result = new AudioClip { length = OggLength(data) };
+				}
+				else if (ext == ".png")
+				{
+					Texture2D tex = new Texture2D(2, 2);
+					tex.LoadImage(data);
+					result = tex;
+				}
+				else
+				{
+					result = new TextAsset(data);
+				}
+				result.name = Path.GetFileName(path);
+				return result;
+			}
+			return null;
+		}
+
+		internal static string Decode(byte[] data)
+		{
+			using (StreamReader reader = new StreamReader(new MemoryStream(data), Encoding.UTF8, true))
+			{
+				return reader.ReadToEnd();
+			}
+		}
+
+		// Seconds = size of the "data" chunk / byte rate of the "fmt " chunk.
+		private static float WavLength(byte[] d)
+		{
+			if (d.Length < 12 || Encoding.ASCII.GetString(d, 0, 4) != "RIFF" || Encoding.ASCII.GetString(d, 8, 4) != "WAVE")
+			{
+				return 0f;
+			}
+			int byteRate = 0;
+			int pos = 12;
+			while (pos + 8 <= d.Length)
+			{
+				string id = Encoding.ASCII.GetString(d, pos, 4);
+				int size = BinaryPrimitives.ReadInt32LittleEndian(d.AsSpan(pos + 4));
+				if (id == "fmt " && pos + 20 <= d.Length)
+				{
+					byteRate = BinaryPrimitives.ReadInt32LittleEndian(d.AsSpan(pos + 16));
+				}
+				else if (id == "data" && byteRate > 0)
+				{
+					return Math.Min(size, d.Length - pos - 8) / (float)byteRate;
+				}
+				pos += 8 + size + (size & 1);
+			}
+			return 0f;
+		}
+
+		// Seconds = granule position of the last page / sample rate of the identification header.
+		private static float OggLength(byte[] d)
+		{
+			int rate = 0;
+			for (int i = 0; i + 16 <= d.Length && i < 256; i++)
+			{
+				if (d[i] == 1 && Encoding.ASCII.GetString(d, i + 1, 6) == "vorbis")
+				{
+					rate = BinaryPrimitives.ReadInt32LittleEndian(d.AsSpan(i + 12));
+					break;
+				}
+			}
+			for (int i = d.Length - 14; i >= 0 && rate > 0; i--)
+			{
+				if (d[i] == (byte)'O' && Encoding.ASCII.GetString(d, i, 4) == "OggS")
+				{
+					return BinaryPrimitives.ReadInt64LittleEndian(d.AsSpan(i + 6)) / (float)rate;
+				}
+			}
+			return 0f;
+		}
+	}
+
+	// Reads file:// URLs at construction; other URLs fail with an error (no network in the stand-in).
+	public class WWW
+	{
+		public string url { get; private set; }
+		public byte[] bytes { get; private set; }
+		public string error { get; private set; }
+
+		public WWW(string url)
+		{
+			this.url = url;
+			if (!url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+			{
+				error = "Cannot connect to destination host";
+				return;
+			}
+			string path = Uri.UnescapeDataString(url.Substring("file://".Length));
+			path = OperatingSystem.IsWindows() ? path.TrimStart('/') : "/" + path.TrimStart('/');
+			if (File.Exists(path))
+			{
+				bytes = File.ReadAllBytes(path);
+			}
+			else
+			{
+				error = "Couldn't open file " + path;
+			}
+		}
+
+		public bool isDone => true;
+		public string text => bytes == null ? "" : Resources.Decode(bytes);
+
+		// A new texture made from the downloaded PNG; null when there is none.
+		public Texture2D textureNonReadable
+		{
+			get
+			{
+				Texture2D tex = new Texture2D(2, 2);
+				return bytes != null && tex.LoadImage(bytes) ? tex : null;
+			}
+		}
+	}
+
+	// Form fields and files, encoded as multipart/form-data in `data`.
+	public class WWWForm
+	{
+		private const string Boundary = "engine-form-boundary";
+		private readonly MemoryStream m_Body = new MemoryStream();
+
+		public void AddField(string fieldName, string value) => Append("--" + Boundary + "\r\nContent-Disposition: form-data; name=\"" + fieldName + "\"\r\n\r\n" + value + "\r\n");
+
+		public void AddBinaryData(string fieldName, byte[] contents, string fileName)
+		{
+			Append("--" + Boundary + "\r\nContent-Disposition: form-data; name=\"" + fieldName + "\"; filename=\"" + fileName
+				+ "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
+			m_Body.Write(contents);
+			Append("\r\n");
+		}
+
+		private void Append(string s) => m_Body.Write(Encoding.UTF8.GetBytes(s));
+
+		public byte[] data
+		{
+			get
+			{
+				MemoryStream all = new MemoryStream();
+				m_Body.WriteTo(all);
+				all.Write(Encoding.UTF8.GetBytes("--" + Boundary + "--\r\n"));
+				return all.ToArray();
+			}
+		}
+
+		public Dictionary<string, string> headers => new Dictionary<string, string> { { "Content-Type", "multipart/form-data; boundary=" + Boundary } };
+	}
+}

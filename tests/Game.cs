@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the game as the example does, in a fresh data folder, and drives it.
+public static class Game
+{
+	public static string Boot(string dataPath = null)
+	{
+		EngineHost.EchoLog = false;
+		EngineHost.DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+		Restart();
+		return EngineHost.DataPath;
+	}
+
+	// a new start of the app on the same data folder
+	public static void Restart()
+	{
+		EngineHost.Reset();
+		GooglePlusManager.Reset();
+		typeof(TwitterPopUp).GetField("_instanceFound", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		Scenes.RegisterAll();
+		EngineHost.Boot("MainMenu", Scenes.Startup);
+		EngineHost.RunFrames(30);
+	}
+
+	public static bool Press(string scriptObject, string method)
+	{
+		bool pressed = UIManager.Press(UIManager.FindControl(scriptObject, method));
+		EngineHost.RunFrames(30);
+		return pressed;
+	}
+
+	public static void Key(KeyCode key)
+	{
+		EngineHost.PressKey(key);
+		EngineHost.RunFrames(2);
+	}
+
+	// answers the shared confirmation box: 1 the first button, 2 the second
+	public static void Answer(int button)
+	{
+		Assert.True(GameManager.GetInstance().GetConfirmationBox().Showing());
+		Assert.True(Press(GameManager.GetInstance().GetConfirmationBox().gameObject.name, "Button" + button));
+	}
+
+	public static bool Showing(MonoBehaviour menu)
+	{
+		return menu.GetComponent<UIBistateInteractivePanel>().IsShowing;
+	}
+
+	public static void NoExceptions()
+	{
+		Assert.True(EngineHost.Exceptions.Count == 0, string.Join("\n", EngineHost.Exceptions.Select(e => e.ToString())));
+	}
+}
