@@ -29,6 +29,7 @@ public static class Program
 				}
 			}
 		}
+		Console.WriteLine(EngineHost.QuitRequested ? "the game quit" : "input ended");
 		PlayerPrefs.Save();
 		return 0;
 	}

@@ -74,7 +74,7 @@ public static class Scenes
 		{
 			p.transform.position = new Vector3(0f, 0f, m_PopupDepth);
 			ConfirmationBox box = Add<ConfirmationBox>(p);
-			Buttons(box, "Button1", "Button2");
+			Buttons(box, box.m_Box, "Button1", "Button2");
 		});
 		gm.m_AchievementPanelPrefab = EngineHost.Prefab("AchievementPanel", p =>
 		{

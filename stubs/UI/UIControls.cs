@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using UnityEngine;
 
 public interface IEZDragDrop
@@ -77,7 +76,8 @@ public abstract class AutoSpriteControlBase : SpriteRoot, IUIObject
 				}
 				catch ( TargetInvocationException e )
 				{
-					ExceptionDispatchInfo.Capture( e.InnerException ).Throw();
+					// the engine logs what a script throws and goes on
+					EngineHost.Report( e.InnerException );
 				}
 				return;
 			}
