@@ -254,7 +254,8 @@ public static class Scenes
 		}
 		Override(inventoryMenu.m_MakePerfume, eVerbState.InventoryItem, "You mix the perfume.");
 		Override(inventoryMenu.m_AnyNPC, eVerbState.InventoryItem, "They don't want that.");
-		Buttons(inventoryMenu, "SelectLook", "SelectDo", "SelectPickup", "SelectOK", "MakePerfume");
+		inventoryMenu.m_AnyNPC.AddComponent<InteractiveObjects>();
+		Buttons(inventoryMenu, "SelectLook", "SelectDo", "SelectPickup", "SelectOK", "MakePerfume", "AnyNPCGeneric");
 
 		GameObject jukebox = new GameObject("JukeboxMenu");
 		Panel(jukebox);
@@ -263,7 +264,7 @@ public static class Scenes
 		{
 			Button(jukeboxMenu, "Song" + i);
 		}
-		BarInteriorJukebox bar = Add<BarInteriorJukebox>(new GameObject("Jukebox"));
+		BarInteriorJukebox bar = Add<BarInteriorJukebox>(new GameObject("Jukebox"), "m_JukeboxMenu");
 		bar.m_JukeboxMenu = jukeboxMenu;
 		bar.m_Songs = Clips("Song", 9);
 
@@ -274,7 +275,8 @@ public static class Scenes
 		GameObject text = new GameObject("TextDisplay");
 		text.transform.position = new Vector3(0f, 0f, m_PopupDepth);
 		text.AddComponent<AudioSource>();
-		Buttons(Add<TextDisplay>(text), "Dismiss");
+		TextDisplay display = Add<TextDisplay>(text);
+		Buttons(display, display.m_Box, "Dismiss");
 		Add<RadialMenu>(new GameObject("RadialMenu"));
 		Add<InGamePointsPanel>(new GameObject("InGamePointsPanel"));
 		Add<AnimateAmbientColor>(new GameObject("AmbientColor")).m_AmbientColors = new Color[] { Color.gray, Color.white, Color.black };
