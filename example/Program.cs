@@ -1,4 +1,5 @@
 using System;
+using MelraNo.Localization;
 using UnityEngine;
 
 // --------------------------------------------
@@ -9,7 +10,7 @@ using UnityEngine;
 // --------------------------------------------
 public static class Program
 {
-	const int m_FramesPerCommand = 30;
+	const int m_FramesPerCommand = 45;
 
 	public static int Main(string[] args)
 	{
@@ -41,11 +42,11 @@ public static class Program
 		switch (cmd[0])
 		{
 		case "press":
-			GameObject control = cmd.Length > 2 ? UIManager.FindControl(cmd[1], cmd[2]) : GameObject.Find(cmd[1]);
+			GameObject control = cmd.Length > 2 ? UIManager.FindControl(cmd[1], cmd[2]) : Find(cmd[1]);
 			Console.WriteLine(control == null ? "no such control" : (UIManager.Press(control) ? "pressed " : "ignored ") + control.name);
 			break;
 		case "type":
-			GameObject field = GameObject.Find(cmd[1]);
+			GameObject field = Find(cmd[1]);
 			Console.WriteLine(field == null ? "no such field" : "text: " + (UIManager.Type(field, cmd.Length > 2 ? cmd[2] : "") ? field.GetComponent<UITextField>().Text : "(ignored)"));
 			break;
 		case "key":
@@ -62,7 +63,7 @@ public static class Program
 			EngineHost.RunFrames(int.Parse(cmd[1]));
 			return !EngineHost.QuitRequested;
 		case "look":
-			Look(GameObject.Find(cmd[1]));
+			Look(Find(cmd[1]));
 			return true;
 		case "scene":
 			Console.WriteLine("scene: " + Application.loadedLevelName + " (" + GameManager.GetInstance().GetSceneState() + ")");
@@ -77,6 +78,20 @@ public static class Program
 		return !EngineHost.QuitRequested;
 	}
 
+	// an object by name, shown ones first
+	public static GameObject Find(string name)
+	{
+		Transform found = null;
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>(true))
+		{
+			if (t.gameObject.name == name && (found == null || !found.gameObject.activeInHierarchy))
+			{
+				found = t;
+			}
+		}
+		return found == null ? null : found.gameObject;
+	}
+
 	// prints what a player would see of an object: shown or not, its panel, its text
 	static void Look(GameObject go)
 	{
@@ -89,7 +104,7 @@ public static class Program
 		SpriteText text = go.GetComponent<SpriteText>() ?? go.GetComponentInChildren<SpriteText>();
 		UIStateToggleBtn toggle = go.GetComponent<UIStateToggleBtn>();
 		Console.WriteLine(go.name + ": " + (go.activeInHierarchy ? "active" : "inactive") + (panel == null ? "" : panel.IsShowing ? ", showing" : ", hidden")
-			+ (toggle == null ? "" : ", state " + toggle.StateName) + (text == null ? "" : ", text \"" + text.text + "\""));
+			+ (toggle == null ? "" : ", state " + toggle.StateName + (string.IsNullOrEmpty(toggle.Text) ? "" : ", label \"" + toggle.Text + "\"")) + (text == null ? "" : ", text \"" + LocalizationManager.LocalizeString(text.text) + "\""));
 	}
 
 	static KeyCode Key(string name)

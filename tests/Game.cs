@@ -26,13 +26,13 @@ public static class Game
 		typeof(TwitterPopUp).GetField("_instanceFound", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		Scenes.RegisterAll();
 		EngineHost.Boot("MainMenu", Scenes.Startup);
-		EngineHost.RunFrames(30);
+		EngineHost.RunFrames(45);
 	}
 
 	public static bool Press(string scriptObject, string method)
 	{
 		bool pressed = UIManager.Press(UIManager.FindControl(scriptObject, method));
-		EngineHost.RunFrames(30);
+		EngineHost.RunFrames(45);
 		return pressed;
 	}
 
