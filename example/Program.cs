@@ -35,7 +35,7 @@ public static class Program
 		return 0;
 	}
 
-	// press <object> <method> | press <control> | type <field> <text> | key <KeyCode> | hold <KeyCode> | release <KeyCode>
+	// press <object> <method> | press <control> | select <list item> | type <field> <text> | key <KeyCode> | hold <KeyCode> | release <KeyCode>
 	// click [x y] | frames <n> | look <object> | scene | quit
 	static bool Run(string[] cmd)
 	{
@@ -44,6 +44,10 @@ public static class Program
 		case "press":
 			GameObject control = cmd.Length > 2 ? UIManager.FindControl(cmd[1], cmd[2]) : Find(cmd[1]);
 			Console.WriteLine(control == null ? "no such control" : (UIManager.Press(control) ? "pressed " : "ignored ") + control.name);
+			break;
+		case "select":
+			GameObject item = Item(string.Join(" ", cmd, 1, cmd.Length - 1));
+			Console.WriteLine(item == null ? "no such item" : (UIManager.Press(item) ? "selected " : "ignored ") + item.transform.parent.GetComponent<UIListItemContainer>().Text);
 			break;
 		case "type":
 			GameObject field = Find(cmd[1]);
@@ -90,6 +94,19 @@ public static class Program
 			}
 		}
 		return found == null ? null : found.gameObject;
+	}
+
+	// the selection button of the list item that shows this text
+	static GameObject Item(string text)
+	{
+		foreach (UIListItemContainer item in UnityEngine.Object.FindObjectsOfType<UIListItemContainer>())
+		{
+			if (item.Text == text)
+			{
+				return item.GetComponentInChildren<UIRadioBtn>().gameObject;
+			}
+		}
+		return null;
 	}
 
 	// prints what a player would see of an object: shown or not, its panel, its text

@@ -104,6 +104,7 @@ public static class Scenes
 		Panel(p);
 		SaveLoadMenu menu = Add<SaveLoadMenu>(p, "m_SavedGameItemPrefab", "m_SaveCameraPrefab", "m_SaveButton", "m_LoadButton");
 		menu.m_SaveNameInput.gameObject.name = "SaveName";
+		Child(menu.m_SaveNameInput.gameObject, "Placeholder").AddComponent<SpriteText>();
 		menu.m_SavedGameItemPrefab = EngineHost.Prefab("SavedGameItem", item =>
 		{
 			item.AddComponent<UIListItemContainer>();
@@ -113,8 +114,8 @@ public static class Scenes
 		});
 		menu.m_SaveCameraPrefab = EngineHost.Prefab("SaveCamera", c => c.AddComponent<Camera>().enabled = false);
 		menu.m_SaveButton = Button(menu, "Save").gameObject;
-		menu.m_LoadButton = Button(menu, "Load").gameObject;
-		Buttons(menu, "Cancel", "Delete");
+		menu.m_LoadButton = Button(menu, "ConfirmLoad").gameObject;
+		Buttons(menu, "Cancel", "ConfirmDelete");
 	}
 
 	static FontManager.FontToChange Font(string name)
@@ -233,8 +234,11 @@ public static class Scenes
 		verbMenu.m_ExitButton = Button(verbMenu, "SelectExit").gameObject;
 		verbMenu.m_InventoryItemImage = Button(verbMenu, "SelectInventoryQuickSlot");
 		Buttons(verbMenu, "SelectLook", "SelectDo", "SelectSay", "SelectTasteSmell", "SelectZipper", "SelectInventory", "SelectGameMenu");
+		verbMenu.m_TopTrigger = Button(verbMenu, "TogglePanel", new GameObject("VerbMenuTrigger"));
 		GameObject toggle = new GameObject("VerbMenuToggle");
-		verbMenu.m_TopTrigger = Button(verbMenu, "TogglePanel", toggle);
+		UIButton toggleButton = toggle.AddComponent<UIButton>();
+		toggleButton.scriptWithMethodToInvoke = verbMenu;
+		toggleButton.methodToInvoke = "TogglePanel";
 		toggle.AddComponent<VerbMenuToggle>();
 
 		GameObject inventory = new GameObject("InventoryMenu");

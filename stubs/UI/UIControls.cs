@@ -58,7 +58,14 @@ public abstract class AutoSpriteControlBase : SpriteRoot, IUIObject
 		}
 		foreach ( EZValueChangedDelegate del in m_ValueChangedDelegates.ToArray() )
 		{
-			del( this );
+			try
+			{
+				del( this );
+			}
+			catch ( Exception e )
+			{
+				EngineHost.Report( e );
+			}
 		}
 	}
 
