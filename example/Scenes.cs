@@ -190,14 +190,14 @@ public static class Scenes
 		GameObject go = new GameObject("Tutorial");
 		TutorialScene tutorial = Add<TutorialScene>(go, "m_BackButton", "m_NextButton");
 		tutorial.m_Arrow = Fill<PackedSprite>(go, "m_Arrow", 6);
-		tutorial.m_ObjPositions = new GameObject[6];
-		tutorial.m_TutorialObjPos = new Transform[6];
-		for (int i = 0; i < 6; i++)
+		tutorial.m_TutorialObjPos = new Transform[15];
+		for (int i = 0; i < tutorial.m_TutorialObjPos.Length; i++)
 		{
-			tutorial.m_ObjPositions[i] = Child(go, "m_ObjPositions" + i);
 			tutorial.m_TutorialObjPos[i] = Child(go, "m_TutorialObjPos" + i).transform;
 		}
+		// greyed out until the second line
 		tutorial.m_BackButton = Button3D(tutorial, "TutorialBack");
+		tutorial.m_BackButton.gameObject.SetActive(false);
 		tutorial.m_NextButton = Button3D(tutorial, "TutorialNext");
 	}
 
