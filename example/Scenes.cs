@@ -268,6 +268,8 @@ public static class Scenes
 		{
 			Button(jukeboxMenu, "Song" + i);
 		}
+		Opener(jukebox);
+		Button(jukebox.GetComponent<UIBistateInteractivePanel>(), "Hide");
 		BarInteriorJukebox bar = Add<BarInteriorJukebox>(new GameObject("Jukebox"), "m_JukeboxMenu");
 		bar.m_JukeboxMenu = jukeboxMenu;
 		bar.m_Songs = Clips("Song", 9);
@@ -275,6 +277,7 @@ public static class Scenes
 		GameObject lefty = new GameObject("LeftyMenu");
 		Panel(lefty);
 		Buttons(Add<LeftyMenu>(lefty), "ARound", "Champagne", "Wine", "LightBeer", "Vodka", "Beer", "Whiskey", "Nothing");
+		Opener(lefty);
 
 		GameObject text = new GameObject("TextDisplay");
 		text.transform.position = new Vector3(0f, 0f, m_PopupDepth);
@@ -310,16 +313,26 @@ public static class Scenes
 
 	#region Building
 
+	// every scene has its camera and the UI kit's manager
 	static void MainCamera()
 	{
 		GameObject cam = new GameObject("Main Camera");
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
+		GameObject ui = new GameObject("UIManager");
+		ui.tag = "UIManager";
+		ui.AddComponent<UIManager>();
 	}
 
 	static void Panel(GameObject go)
 	{
 		go.AddComponent<UIBistateInteractivePanel>();
+	}
+
+	// what a player touches in the room to bring a panel in (the jukebox, the bartender)
+	static void Opener(GameObject panel)
+	{
+		Button(panel.GetComponent<UIBistateInteractivePanel>(), "Reveal", new GameObject(panel.name + "Opener"));
 	}
 
 	static void Override(GameObject go, eVerbState verb, string line)
@@ -376,6 +389,7 @@ public static class Scenes
 	{
 		GameObject go = new GameObject(name);
 		go.transform.parent = parent.transform;
+		go.transform.localPosition = Vector3.zero;
 		return go;
 	}
 
