@@ -18,6 +18,14 @@ public static class Scenes
 	const float m_BlockerDepth = -50f;
 	const float m_PopupDepth = -60f;
 
+	// the font the scenes' texts are drawn with; FontManager swaps it for Russian and Ukrainian
+	static readonly Material m_TextFont = new Material();
+
+	static Scenes()
+	{
+		m_TextFont.name = "AnconaCDHeavy";
+	}
+
 	public static void RegisterAll()
 	{
 		EngineHost.RegisterScene("MainMenu", MainMenuScene);
@@ -88,7 +96,7 @@ public static class Scenes
 		gm.m_IAPManager = EngineHost.Prefab("IAPManager", p => p.AddComponent<IAPManager>());
 
 		// services and managers live with GameManager, which keeps itself across scenes
-		Add<FontManager>(Child(go, "FontManager")).fontLib = new FontManager.FontToChange[] { Font("EditUndo"), Font("AnconaCDHeavy"), Font("Spare1"), Font("Spare2") };
+		Add<FontManager>(Child(go, "FontManager")).fontLib = new FontManager.FontToChange[] { Font("Upheaval"), Font("UKIJKuYB"), Font("Spare1"), Font("Spare2") };
 		Add<MusicManager>(Child(go, "MusicManager"));
 		Add<AudioManager>(Child(go, "AudioManager")).m_AudioSources = Sources(go, Enum.GetNames(typeof(eAudioType)));
 		Add<SocialManager>(Child(go, "SocialManager"));
@@ -232,7 +240,8 @@ public static class Scenes
 		VerbMenu verbMenu = Add<VerbMenu>(verbs, "m_WalkButton", "m_ExitButton", "m_InventoryItemImage", "m_TopTrigger");
 		verbMenu.m_WalkButton = Button(verbMenu, "SelectWalk").gameObject;
 		verbMenu.m_ExitButton = Button(verbMenu, "SelectExit").gameObject;
-		verbMenu.m_InventoryItemImage = Button(verbMenu, "SelectInventoryQuickSlot");
+		// the quick slot, with the selected item's image over it
+		verbMenu.m_InventoryItemImage = Child(Button(verbMenu, "SelectInventoryQuickSlot").gameObject, "ItemImage").AddComponent<UIButton>();
 		Buttons(verbMenu, "SelectLook", "SelectDo", "SelectSay", "SelectTasteSmell", "SelectZipper", "SelectInventory", "SelectGameMenu");
 		verbMenu.m_TopTrigger = Button(verbMenu, "TogglePanel", new GameObject("VerbMenuTrigger"));
 		GameObject toggle = new GameObject("VerbMenuToggle");
@@ -276,7 +285,11 @@ public static class Scenes
 
 		GameObject lefty = new GameObject("LeftyMenu");
 		Panel(lefty);
-		Buttons(Add<LeftyMenu>(lefty), "ARound", "Champagne", "Wine", "LightBeer", "Vodka", "Beer", "Whiskey", "Nothing");
+		LeftyMenu leftyMenu = Add<LeftyMenu>(lefty);
+		Buttons(leftyMenu, "ARound", "Champagne", "Wine", "LightBeer", "Vodka", "Beer", "Whiskey", "Nothing");
+		GameObject drinkDialogue = new GameObject("LeftyDrinkDialogue");
+		Override(drinkDialogue, eVerbState.Say, "Lefty pours your drink.");
+		leftyMenu.SetDialogue(drinkDialogue);
 		Opener(lefty);
 
 		GameObject text = new GameObject("TextDisplay");
@@ -460,6 +473,10 @@ public static class Scenes
 			else if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && depth > 0)
 			{
 				Component part = Child(script.gameObject, field.Name).AddComponent(type);
+				if (part is SpriteText)
+				{
+					part.renderer.sharedMaterial = m_TextFont;
+				}
 				Fill(part, skip, depth - 1);
 				field.SetValue(script, part);
 			}

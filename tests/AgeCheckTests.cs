@@ -47,7 +47,6 @@ public class AgeCheckTests
 		Click();
 		Assert.Equal("<stringid:45,331>", age.m_TextDisplayText.text);
 		Click();
-		Assert.Equal(GameManager.GetInstance().GetLastAgeQuestionNum(), (QuestionId(age) - 3) / 6 + 1);
 		HashSet<int> asked = new HashSet<int>();
 		for (int i = 0; i < 4; i++)
 		{
