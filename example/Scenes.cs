@@ -145,6 +145,7 @@ public static class Scenes
 		GameObject go = new GameObject("MainMenu");
 		MainMenu menu = Add<MainMenu>(go, "m_NewButton", "m_TutorialButton", "m_QuitButton", "m_facebook", "m_twitter", "m_google");
 		go.AddComponent<FontChangeScript>();
+		Child(go, "Title").AddComponent<SpriteText>().renderer.sharedMaterial = m_TextFont;
 		menu.m_blockInput.tag = "BlockInput";
 		menu.m_blockInput.transform.position = new Vector3(0f, 0f, m_BlockerDepth);
 		menu.m_NewButton = Button(menu, "New");

@@ -23,6 +23,8 @@ public static class Game
 	{
 		EngineHost.Reset();
 		GooglePlusManager.Reset();
+		Facebook.FB.Logout();
+		Facebook.FB.Posts.Clear();
 		typeof(TwitterPopUp).GetField("_instanceFound", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		Scenes.RegisterAll();
 		EngineHost.Boot("MainMenu", Scenes.Startup);
