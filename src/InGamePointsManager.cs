@@ -26,10 +26,6 @@ public class InGamePointsManager : MonoBehaviour
 	private List<eGamePoints> m_EarnedPoints = new List<eGamePoints>();
 	private int m_TotalPoints = 0;
 
-	// points earned outside a normal scene wait here until the scene settles (as AchievementsManager does)
-	private List<eGamePoints> m_PendingPoints = new List<eGamePoints>();
-	private List<int> m_PendingAmounts = new List<int>();
-
 	private void Awake()
 	{
 		instance = this;
@@ -42,16 +38,6 @@ public class InGamePointsManager : MonoBehaviour
 		}
 
 		ReadPrefs();
-	}
-
-	private void Update()
-	{
-		if (m_PendingPoints.Count > 0 && GameManager.GetInstance().GetSceneState() == eSceneState.Normal)
-		{
-			ShowPoints(m_PendingAmounts[0], m_PendingPoints[0]);
-			m_PendingPoints.RemoveAt(0);
-			m_PendingAmounts.RemoveAt(0);
-		}
 	}
 
 	public int checkEarnedPoints()
@@ -102,23 +88,6 @@ public class InGamePointsManager : MonoBehaviour
 			InGamePointsPanel.instance.showPoints(m_TotalPoints);
 		}
 
-		if (AchievementsManager.GetInstance() != null && AchievementsManager.GetInstance().shareAutomatic)
-		{
-			SocialManager.instance.Share_new("I scored " + points + " points for " + parseName(gamePoints));
-		}
-		else if (GameManager.GetInstance().GetSceneState() == eSceneState.Normal)
-		{
-			ShowPoints(points, gamePoints);
-		}
-		else
-		{
-			m_PendingPoints.Add(gamePoints);
-			m_PendingAmounts.Add(points);
-		}
-	}
-
-	private void ShowPoints(int points, eGamePoints gamePoints)
-	{
 		if (AchievementPanel.m_This != null)
 		{
 			AchievementPanel.m_This.ShowPopUPGamePoints(points, gamePoints);

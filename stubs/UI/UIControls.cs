@@ -159,7 +159,6 @@ public class UIStateToggleBtn : AutoSpriteControlBase
 	public PackedSprite checkbox;
 
 	private int m_StateNum;
-	private string m_Text = string.Empty;
 
 	public int StateNum
 	{
@@ -169,12 +168,6 @@ public class UIStateToggleBtn : AutoSpriteControlBase
 	public string StateName
 	{
 		get { return stateNames[m_StateNum]; }
-	}
-
-	public string Text
-	{
-		get { return m_Text; }
-		set { m_Text = value ?? string.Empty; }
 	}
 
 	public void SetToggleState( int s )
@@ -247,21 +240,8 @@ public delegate string UITextFieldValidationDelegate( UITextField field, string 
 
 public class UITextField : AutoSpriteControlBase
 {
-	private string m_Text = string.Empty;
 	private UITextFieldFocusDelegate m_FocusDelegate;
 	private UITextFieldValidationDelegate m_ValidationDelegate;
-
-	public string Text
-	{
-		get { return m_Text; }
-		set { m_Text = value ?? string.Empty; }
-	}
-
-	public string text
-	{
-		get { return Text; }
-		set { Text = value; }
-	}
 
 	public void SetFocusDelegate( UITextFieldFocusDelegate del )
 	{

@@ -6,6 +6,21 @@ public class SpriteRoot : MonoBehaviour
 {
 	private bool m_Hidden;
 
+	// the text it shows; Text and text are one stored value
+	protected string m_Text = string.Empty;
+
+	public string Text
+	{
+		get { return m_Text; }
+		set { m_Text = value ?? string.Empty; }
+	}
+
+	public string text
+	{
+		get { return Text; }
+		set { Text = value; }
+	}
+
 	public virtual void Hide( bool tf )
 	{
 		m_Hidden = tf;
@@ -32,20 +47,6 @@ public class SpriteText : SpriteRoot
 	public float characterSize = 1.0f;
 	// Line spacing as a multiple of the character size.
 	public float lineSpacing = 1.1f;
-
-	private string m_Text = string.Empty;
-
-	public string Text
-	{
-		get { return m_Text; }
-		set { m_Text = value ?? string.Empty; }
-	}
-
-	public string text
-	{
-		get { return Text; }
-		set { Text = value; }
-	}
 
 	// Distance between two lines, in local units.
 	public float LineSpan
