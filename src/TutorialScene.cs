@@ -210,7 +210,7 @@ public class TutorialScene : MonoBehaviour
 			}
         }
 		
-		// The first line waits until the scene reaches Active, so its voice-over does not start
+		// The first line waits until the scene reaches Normal, so its voice-over does not start
 		// during the transition in. The flag makes this happen only once.
 		if(m_ShowFirstLine)
 		{
