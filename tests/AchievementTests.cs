@@ -20,7 +20,7 @@ public class AchievementTests
 	[Fact]
 	public void AllJokesHeardEarnTheAchievementThenItsPointsOnce()
 	{
-		SaveLoadTests.InGame();
+		Game.InGame();
 		HearAllJokes();
 		Assert.True(Panel().m_PopupBox.activeSelf);
 		Assert.Equal("<stringid:46," + ((int)eAchievement.IsThatAllThereIs * 2 + 4) + ">", Panel().m_PopUpText.text);
@@ -49,7 +49,7 @@ public class AchievementTests
 	[Fact]
 	public void NothingIsEarnedBeforeTheSavedProgressIsLoaded()
 	{
-		SaveLoadTests.InGame();
+		Game.InGame();
 		AchievementsManager am = AchievementsManager.GetInstance();
 		am.isLoaded = false;
 		am.EarnAchievement(eAchievement.Busted);
@@ -76,7 +76,7 @@ public class AchievementTests
 	[Fact]
 	public void APopupWaitsForTheSceneToSettle()
 	{
-		SaveLoadTests.InGame();
+		Game.InGame();
 		GameManager.GetInstance().SetSceneState(eSceneState.TransitionIn);
 		AchievementsManager.GetInstance().EarnAchievement(eAchievement.RoadRash);
 		EngineHost.RunFrames(3);
@@ -88,7 +88,7 @@ public class AchievementTests
 	[Fact]
 	public void WithAutoShareOnAnAchievementIsSharedInsteadOfShown()
 	{
-		SaveLoadTests.InGame();
+		Game.InGame();
 		// the toggle steps from its first state (on) to off, then back on
 		Assert.True(Game.Press("AchievementPanel(Clone)", "PickShow"));
 		Assert.Equal(0, PlayerPrefs.GetInt("shareAutomatic"));
@@ -103,7 +103,7 @@ public class AchievementTests
 	[Fact]
 	public void PointsComeBackWithTheNextStart()
 	{
-		SaveLoadTests.InGame();
+		Game.InGame();
 		InGamePointsManager.instance.AddPoints(InGamePointsManager.eGamePoints.Play_every_song_on_Leftys_jukebox, 1000);
 		GameManager.GetInstance().SavePreferences();
 		Game.Restart();

@@ -29,7 +29,7 @@ public class BackKeyTests
 	[Fact]
 	public void InGameBackClosesTheInventoryThenThePauseMenuThenAsksToQuit()
 	{
-		SaveLoadTests.InGame();
+		Game.InGame();
 		Game.Press("VerbMenu", "TogglePanel");
 		Game.Press("VerbMenu", "SelectInventory");
 		Game.Key(KeyCode.Escape);

@@ -18,6 +18,15 @@ public static class Game
 		return EngineHost.DataPath;
 	}
 
+	// a new game, reached as a player reaches it
+	public static void InGame()
+	{
+		Boot();
+		GameManager.GetInstance().StartNewGame();
+		EngineHost.RunFrames(45);
+		Assert.Equal("Room100BarExterior", Application.loadedLevelName);
+	}
+
 	// a new start of the app on the same data folder
 	public static void Restart()
 	{

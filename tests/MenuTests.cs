@@ -25,7 +25,7 @@ public class MenuTests
 	[Fact]
 	public void InventoryShowsItemsInRowsOfFiveAndAClickSelectsOrInteracts()
 	{
-		SaveLoadTests.InGame();
+		Game.InGame();
 		for (int i = 0; i < 7; i++)
 		{
 			InventoryManager.GetInstance().SetItemState((eInventoryItem)i, eInventoryItemState.InInventory);
@@ -56,7 +56,7 @@ public class MenuTests
 	[Fact]
 	public void PerfumeAndAnyNPCRunTheirOverrides()
 	{
-		SaveLoadTests.InGame();
+		Game.InGame();
 		InventoryMenu.GetInstance().MakePerfume();
 		Assert.Equal("You mix the perfume.", Line());
 		TextDisplay.GetInstance().Dismiss();
@@ -69,7 +69,7 @@ public class MenuTests
 	[Fact]
 	public void VerbButtonsSetTheVerbAndItsIconAndTheMenuClosesWhenItMust()
 	{
-		SaveLoadTests.InGame();
+		Game.InGame();
 		VerbMenu verbs = VerbMenu.GetInstance();
 		Assert.True(Game.Press("VerbMenu", "TogglePanel"));
 		Assert.True(PlayerController.GetInstance().IsPaused());
@@ -115,7 +115,7 @@ public class MenuTests
 	[Fact]
 	public void EachSongPlaysAndNineDifferentSongsGiveTheBonusOnce()
 	{
-		SaveLoadTests.InGame();
+		Game.InGame();
 		Game.Press("JukeboxMenu", "Reveal");
 		Game.Press("JukeboxMenu", "Song3");
 		Assert.Contains(MusicManager.GetInstance().GetComponents<AudioSource>(), a => a.isPlaying && a.clip.name == "Song3");
@@ -136,7 +136,7 @@ public class MenuTests
 	[Fact]
 	public void ADrinkIsStoredAndItsDialogueRunsWhileNothingJustCloses()
 	{
-		SaveLoadTests.InGame();
+		Game.InGame();
 		Game.Press("LeftyMenu", "Reveal");
 		Game.Press("LeftyMenu", "Nothing");
 		Assert.False(Game.Showing(LeftyMenu.GetInstance()));
@@ -209,7 +209,7 @@ public class MenuTests
 	[Fact]
 	public void TheAmbientLightMovesBetweenItsColours()
 	{
-		SaveLoadTests.InGame();
+		Game.InGame();
 		Color before = RenderSettings.ambientLight;
 		EngineHost.RunFrames(10);
 		Assert.NotEqual(before, RenderSettings.ambientLight);

@@ -6,15 +6,6 @@ using Xunit;
 
 public class SaveLoadTests
 {
-	// a new game, reached as a player reaches it
-	public static void InGame()
-	{
-		Game.Boot();
-		GameManager.GetInstance().StartNewGame();
-		EngineHost.RunFrames(45);
-		Assert.Equal("Room100BarExterior", Application.loadedLevelName);
-	}
-
 	static void PauseMenu(string button)
 	{
 		if (!VerbMenu.AndroidBackable())
@@ -51,7 +42,7 @@ public class SaveLoadTests
 	[Fact]
 	public void PauseMenuOpensSaveLoadOptionsAndConfirmsRestartAndQuit()
 	{
-		InGame();
+		Game.InGame();
 		PauseMenu("Resume");
 		Assert.False(Game.Showing(GameMenu.GetInstance()));
 		Assert.False(PlayerController.GetInstance().IsPaused());
@@ -86,7 +77,7 @@ public class SaveLoadTests
 	[Fact]
 	public void SaveWritesEveryPartUnderTheCleanedNameAndListsItFirst()
 	{
-		InGame();
+		Game.InGame();
 		GameManager gm = GameManager.GetInstance();
 		GameVariables.GetInstance().UpdateString(eGameVariable.DrinkChoiceName, "Wine");
 		InventoryManager.GetInstance().SetItemState(eInventoryItem.Wine, eInventoryItemState.InInventory);
@@ -129,7 +120,7 @@ public class SaveLoadTests
 	[Fact]
 	public void LoadRestoresTheSavedGameAndPlacesLarry()
 	{
-		InGame();
+		Game.InGame();
 		GameVariables.GetInstance().UpdateString(eGameVariable.DrinkChoiceName, "Beer");
 		InventoryManager.GetInstance().SetItemState(eInventoryItem.Condom, eInventoryItemState.InInventory);
 		LeftyHints.GetInstance().SetHintStatus(2, true, true);
@@ -192,7 +183,7 @@ public class SaveLoadTests
 	[Fact]
 	public void DeleteAsksThenRemovesBothFilesAndTheEntry()
 	{
-		InGame();
+		Game.InGame();
 		Save("Doomed");
 		PauseMenu("Load");
 		Game.Press("SaveLoadPanel(Clone)", "ConfirmDelete");
