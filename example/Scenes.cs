@@ -229,9 +229,9 @@ public static class Scenes
 
 		GameObject gameMenu = new GameObject("GameMenu");
 		Panel(gameMenu);
-		Buttons(Add<GameMenu>(gameMenu, "m_google"), "Save", "Load", "Options", "ConfirmRestart", "ConfirmQuit", "Resume", "Google");
-		gameMenu.GetComponent<GameMenu>().m_google = Toggle(gameMenu.GetComponent<GameMenu>(), "Google");
-		GameMenu pause = gameMenu.GetComponent<GameMenu>();
+		GameMenu pause = Add<GameMenu>(gameMenu, "m_google");
+		Buttons(pause, "Save", "Load", "Options", "ConfirmRestart", "ConfirmQuit", "Resume");
+		pause.m_google = Toggle(pause, "Google");
 		pause.m_blockInput.tag = "BlockInput";
 		pause.m_blockInput.transform.localPosition = new Vector3(0f, 0f, -10f);
 		pause.m_blockInput.SetActive(false);
@@ -246,9 +246,7 @@ public static class Scenes
 		Buttons(verbMenu, "SelectLook", "SelectDo", "SelectSay", "SelectTasteSmell", "SelectZipper", "SelectInventory", "SelectGameMenu");
 		verbMenu.m_TopTrigger = Button(verbMenu, "TogglePanel", new GameObject("VerbMenuTrigger"));
 		GameObject toggle = new GameObject("VerbMenuToggle");
-		UIButton toggleButton = toggle.AddComponent<UIButton>();
-		toggleButton.scriptWithMethodToInvoke = verbMenu;
-		toggleButton.methodToInvoke = "TogglePanel";
+		Control<UIButton>(toggle, verbMenu, "TogglePanel");
 		toggle.AddComponent<VerbMenuToggle>();
 
 		GameObject inventory = new GameObject("InventoryMenu");
@@ -369,28 +367,30 @@ public static class Scenes
 		}
 	}
 
+	// a control on the object that invokes the script's method when pressed
+	static T Control<T>(GameObject go, MonoBehaviour script, string method) where T : AutoSpriteControlBase
+	{
+		T control = go.AddComponent<T>();
+		control.scriptWithMethodToInvoke = script;
+		control.methodToInvoke = method;
+		return control;
+	}
+
 	static UIButton Button(MonoBehaviour script, string method, GameObject parent = null)
 	{
-		UIButton button = Child(parent ?? script.gameObject, method).AddComponent<UIButton>();
-		button.scriptWithMethodToInvoke = script;
-		button.methodToInvoke = method;
-		return button;
+		return Control<UIButton>(Child(parent ?? script.gameObject, method), script, method);
 	}
 
 	static UIButton3D Button3D(MonoBehaviour script, string method)
 	{
-		UIButton3D button = Child(script.gameObject, method).AddComponent<UIButton3D>();
+		UIButton3D button = Control<UIButton3D>(Child(script.gameObject, method), script, method);
 		Child(button.gameObject, "Label");
-		button.scriptWithMethodToInvoke = script;
-		button.methodToInvoke = method;
 		return button;
 	}
 
 	static UIStateToggleBtn Toggle(MonoBehaviour script, string method, params string[] states)
 	{
-		UIStateToggleBtn toggle = Child(script.gameObject, method).AddComponent<UIStateToggleBtn>();
-		toggle.scriptWithMethodToInvoke = script;
-		toggle.methodToInvoke = method;
+		UIStateToggleBtn toggle = Control<UIStateToggleBtn>(Child(script.gameObject, method), script, method);
 		toggle.checkbox = Child(toggle.gameObject, "checkbox").AddComponent<PackedSprite>();
 		if (states.Length > 0)
 		{
