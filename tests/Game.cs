@@ -10,11 +10,11 @@ using Xunit;
 // Starts the game as the example does, in a fresh data folder, and drives it.
 public static class Game
 {
-	public static string Boot(string dataPath = null)
+	public static string Boot(string dataPath = null, int frames = 45)
 	{
 		EngineHost.EchoLog = false;
 		EngineHost.DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-		Restart();
+		Restart(frames);
 		return EngineHost.DataPath;
 	}
 
@@ -28,7 +28,7 @@ public static class Game
 	}
 
 	// a new start of the app on the same data folder
-	public static void Restart()
+	public static void Restart(int frames = 45)
 	{
 		EngineHost.Reset();
 		GooglePlusManager.Reset();
@@ -37,7 +37,7 @@ public static class Game
 		typeof(TwitterPopUp).GetField("_instanceFound", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		Scenes.RegisterAll();
 		EngineHost.Boot("MainMenu", Scenes.Startup);
-		EngineHost.RunFrames(45);
+		EngineHost.RunFrames(frames);
 	}
 
 	public static bool Press(string scriptObject, string method)

@@ -6,11 +6,7 @@ public class StartTests
 	[Fact]
 	public void GameManagerBootsAndTheMainMenuOpensThroughTheIris()
 	{
-		Game.Boot();
-		EngineHost.Reset();
-		Scenes.RegisterAll();
-		EngineHost.Boot("MainMenu", Scenes.Startup);
-		EngineHost.Frame();
+		Game.Boot(frames: 1);
 
 		GameManager gm = GameManager.GetInstance();
 		Assert.Equal(eSceneState.TransitionIn, gm.GetSceneState());
