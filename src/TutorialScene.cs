@@ -176,6 +176,11 @@ public class TutorialScene : MonoBehaviour
 				{
 					Exit();
 				}
+				else if(m_VoiceOver != null && m_VoiceOver.clip == null)
+				{
+					// a line without a clip starts its 4-second timer again
+					ShowText("<stringid:47," + MobileTextArray[m_StringPOSCounter] + ">");
+				}
 				else if(m_VoiceOver != null)
 				{
 					m_VoiceOver.Play();
@@ -271,6 +276,7 @@ public class TutorialScene : MonoBehaviour
 	{
 		if(m_VoiceOver != null)
 			m_VoiceOver.Pause();	
+		CancelInvoke("TutorialNext");
 		m_ConfirmationBox.SetQuestionText("<stringid:1,37>");
 		m_ConfirmationBox.SetButton1Text("<stringid:1,24>");
 		m_ConfirmationBox.SetButton2Text("<stringid:1,25>");

@@ -90,6 +90,18 @@ public class TutorialTests
 		Assert.Equal("<stringid:47,3>", tutorial.m_SpriteText.text);
 		Game.Answer(2);
 		Assert.True(voice.isPlaying);
+		// a line without a clip does not advance behind the box, and gets its four seconds again after No
+		for (int i = 0; i < 200 && tutorial.m_SpriteText.text != "<stringid:47,8>"; i++)
+		{
+			EngineHost.Frame();
+		}
+		Game.Key(KeyCode.Escape);
+		EngineHost.RunFrames(150);
+		Assert.Equal("<stringid:47,8>", tutorial.m_SpriteText.text);
+		Game.Answer(2);
+		Assert.Equal("<stringid:47,8>", tutorial.m_SpriteText.text);
+		EngineHost.RunFrames(80);
+		Assert.Equal("<stringid:47,10>", tutorial.m_SpriteText.text);
 		Game.Key(KeyCode.Escape);
 		Game.Answer(1);
 		EngineHost.RunFrames(20);
