@@ -88,6 +88,7 @@ public static class Scenes
 		{
 			AchievementPanel panel = Add<AchievementPanel>(p, "m_PickButton");
 			panel.m_PickButton = Toggle(panel, "PickShow");
+			panel.m_PickButton.SetToggleState(1); // off, as "shareAutomatic" starts
 			panel.m_InputBlocker.tag = "BlockInput";
 			panel.m_InputBlocker.transform.position = new Vector3(0f, 0f, m_PopupDepth - 5f);
 			panel.m_PopupBox.transform.position = new Vector3(0f, 0f, m_PopupDepth - 10f);

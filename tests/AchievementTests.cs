@@ -89,9 +89,7 @@ public class AchievementTests
 	public void WithAutoShareOnAnAchievementIsSharedInsteadOfShown()
 	{
 		Game.InGame();
-		// the toggle steps from its first state (on) to off, then back on
-		Assert.True(Game.Press("AchievementPanel(Clone)", "PickShow"));
-		Assert.Equal(0, PlayerPrefs.GetInt("shareAutomatic"));
+		// the toggle starts off, as the stored choice does, and one press turns automatic sharing on
 		Assert.True(Game.Press("AchievementPanel(Clone)", "PickShow"));
 		Assert.Equal(1, PlayerPrefs.GetInt("shareAutomatic"));
 		AchievementsManager.GetInstance().EarnAchievement(eAchievement.Busted);
