@@ -168,6 +168,10 @@ public static class Scenes
 		lm.m_popUp = Button(lm, "showPopUp");
 		lm.m_ok = Button(lm, "RestartGame");
 		lm.m_not = Button(lm, "Cancel");
+		lm.m_popUp.Hide(true); // the confirmation shows only once a language is picked
+		lm.m_ok.Hide(true);
+		lm.m_not.Hide(true);
+		lm.m_question.Hide(true);
 		Buttons(lm, "Resume");
 
 		GameObject pinBox = new GameObject("TwitterPin");
@@ -186,11 +190,15 @@ public static class Scenes
 			"m_OptionA", "m_OptionB", "m_OptionC", "m_OptionD");
 		for (int i = 1; i <= 6; i++)
 		{
-			typeof(AgeVerification).GetField("m_AgeGroup" + i).SetValue(age, Toggle(age, "AgeGroup" + i, "Off", "On", "Wrong", "Right"));
+			UIStateToggleBtn group = Toggle(age, "AgeGroup" + i, "Off", "On", "Wrong", "Right");
+			group.transform.parent = age.m_AgeQueryPanel.transform;
+			typeof(AgeVerification).GetField("m_AgeGroup" + i).SetValue(age, group);
 		}
 		foreach (string option in new string[] { "A", "B", "C", "D" })
 		{
-			typeof(AgeVerification).GetField("m_Option" + option).SetValue(age, Toggle(age, "PickOption" + option, "Off", "On", "Wrong", "Right"));
+			UIStateToggleBtn pick = Toggle(age, "PickOption" + option, "Off", "On", "Wrong", "Right");
+			pick.transform.parent = age.m_QuestionPanel.transform;
+			typeof(AgeVerification).GetField("m_Option" + option).SetValue(age, pick);
 		}
 	}
 

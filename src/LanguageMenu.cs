@@ -337,6 +337,7 @@ public class LanguageMenu : MonoBehaviour
 	
 	public void Cancel()
 	{
+		hidePopUp();
 		m_Panel.Hide ();
 	}
 	

@@ -153,11 +153,20 @@ public class MenuTests
 		Game.Boot();
 		Game.Press("MainMenu", "Languages");
 		LanguageMenu menu = LanguageMenu.GetInstance();
+		Assert.False(Game.Press("LanguageMenu", "RestartGame"));
 		Game.Press("LanguageMenu", "toggleLanguageEnglish");
 		Assert.Equal("On", menu.m_English.StateName);
 		Assert.False(EngineHost.QuitRequested);
 		Game.Press("LanguageMenu", "toggleLanguageGerman");
 		Assert.Equal("Off", menu.m_German.StateName);
+		// No closes the menu and its confirmation; the back key closes the menu again afterwards
+		Game.Press("LanguageMenu", "Cancel");
+		Game.Press("MainMenu", "Languages");
+		Assert.False(Game.Press("LanguageMenu", "RestartGame"));
+		Game.Key(KeyCode.Escape);
+		Assert.False(Game.Showing(menu));
+		Game.Press("MainMenu", "Languages");
+		Game.Press("LanguageMenu", "toggleLanguageGerman");
 		Assert.True(Game.Press("LanguageMenu", "RestartGame"));
 		Assert.Equal(LocalizationManager.Language.German, LocalizationManager.m_CurrentLanguage);
 		Assert.True(EngineHost.QuitRequested);
