@@ -115,6 +115,7 @@ public class TextDisplay : MonoBehaviour
 		}
 
 		audio.Stop();
+		audio.clip = null;
 		m_Box.SetActive( false );
 		m_Text.Text = string.Empty;
 

@@ -45,6 +45,7 @@ public class SaveLoadTests
 		Game.InGame();
 		PauseMenu("Resume");
 		Assert.False(Game.Showing(GameMenu.GetInstance()));
+		Assert.Equal(new Vector3(0f, -30f, -46f), GameMenu.GetInstance().transform.position);
 		Assert.False(PlayerController.GetInstance().IsPaused());
 		PauseMenu("Load");
 		Assert.True(Game.Showing(SaveLoadMenu.GetInstance()));
@@ -64,9 +65,18 @@ public class SaveLoadTests
 		EngineHost.RunFrames(30);
 		Assert.False(GameVariables.GetInstance().GetBool(eGameVariable.TriggerVDDeath));
 
+		// No lets the paused voice of the line shown play on; a dismissed line's voice does not come back
+		TextDisplay display = TextDisplay.GetInstance();
+		display.ShowText("<stringid:1,28>", new AudioClip { length = 60f });
+		PauseMenu("ConfirmQuit");
+		Assert.False(display.audio.isPlaying);
+		Game.Answer(2);
+		Assert.True(display.audio.isPlaying);
+		Assert.Equal("Room100BarExterior", Application.loadedLevelName);
+		display.Dismiss();
 		PauseMenu("ConfirmQuit");
 		Game.Answer(2);
-		Assert.Equal("Room100BarExterior", Application.loadedLevelName);
+		Assert.False(display.audio.isPlaying);
 		PauseMenu("ConfirmQuit");
 		Game.Answer(1);
 		EngineHost.RunFrames(30);
