@@ -305,7 +305,10 @@ public static class Scenes
 		text.AddComponent<AudioSource>();
 		TextDisplay display = Add<TextDisplay>(text);
 		Buttons(display, display.m_Box, "Dismiss");
-		Add<RadialMenu>(new GameObject("RadialMenu"));
+		GameObject radial = new GameObject("RadialMenu");
+		Panel(radial);
+		Add<RadialMenu>(radial);
+		Opener(radial);
 		Add<InGamePointsPanel>(new GameObject("InGamePointsPanel"));
 		Add<AnimateAmbientColor>(new GameObject("AmbientColor")).m_AmbientColors = new Color[] { Color.gray, Color.white, Color.black };
 

@@ -27,7 +27,7 @@ public class BackKeyTests
 	}
 
 	[Fact]
-	public void InGameBackClosesTheInventoryThenThePauseMenuThenAsksToQuit()
+	public void InGameBackClosesTheInventoryThenTheRadialMenuThenThePauseMenuThenAsksToQuit()
 	{
 		Game.InGame();
 		Game.Press("VerbMenu", "TogglePanel");
@@ -35,6 +35,10 @@ public class BackKeyTests
 		Game.Key(KeyCode.Escape);
 		Assert.False(InventoryMenu.GetInstance().IsShowing());
 		Game.Press("VerbMenu", "SelectGameMenu");
+		Game.Press("RadialMenu", "Reveal");
+		Game.Key(KeyCode.Escape);
+		Assert.False(Game.Showing(RadialMenu.GetInstance()));
+		Assert.True(Game.Showing(GameMenu.GetInstance()));
 		Game.Key(KeyCode.Escape);
 		Assert.False(Game.Showing(GameMenu.GetInstance()));
 		Game.Key(KeyCode.Escape);
