@@ -36,7 +36,7 @@ public static class Program
 	}
 
 	// press <object> <method> | press <control> | select <list item> | type <field> <text> | key <KeyCode> | hold <KeyCode> | release <KeyCode>
-	// click [x y] | frames <n> | look <object> | scene | quit
+	// click [x y] | hear <n> | frames <n> | look <object> | scene | quit
 	static bool Run(string[] cmd)
 	{
 		switch (cmd[0])
@@ -62,6 +62,11 @@ public static class Program
 			break;
 		case "click":
 			EngineHost.Click(cmd.Length > 2 ? new Vector2(float.Parse(cmd[1]), float.Parse(cmd[2])) : new Vector2(Screen.width / 2, Screen.height / 2));
+			break;
+		case "hear":
+			// the comedian's punchline n is heard, as the game's dialogue (outside these scripts) reports it
+			ComedianPunchlines jokes = ComedianPunchlines.GetInstance();
+			jokes.CheckPunchline(jokes.GetPunchlinesArray()[int.Parse(cmd[1])].stringID);
 			break;
 		case "frames":
 			EngineHost.RunFrames(int.Parse(cmd[1]));
