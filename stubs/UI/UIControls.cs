@@ -3,7 +3,6 @@
 // name (private methods too, no arguments) and then calls the value-changed delegates with the control.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 public interface IEZDragDrop
@@ -71,25 +70,13 @@ public abstract class AutoSpriteControlBase : SpriteRoot, IUIObject
 
 	private static void InvokeByName( MonoBehaviour script, string method )
 	{
-		BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-		for ( Type type = script.GetType(); type != null; type = type.BaseType )
+		if ( EngineHost.FindMethod( script.GetType(), method, 0 ) == null )
 		{
-			MethodInfo info = type.GetMethod( method, flags, null, Type.EmptyTypes, null );
-			if ( info != null )
-			{
-				try
-				{
-					info.Invoke( script, null );
-				}
-				catch ( TargetInvocationException e )
-				{
-					// the engine logs what a script throws and goes on
-					EngineHost.Report( e.InnerException );
-				}
-				return;
-			}
+			Debug.LogWarning( "Trying to Invoke method: " + script.GetType().Name + "." + method + " couldn't be called." );
+			return;
 		}
-		Debug.LogWarning( "Trying to Invoke method: " + script.GetType().Name + "." + method + " couldn't be called." );
+		// the engine's message sending: what a script throws is logged and the game goes on
+		EngineHost.Send( script, method );
 	}
 }
 
