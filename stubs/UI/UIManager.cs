@@ -89,7 +89,7 @@ public class UIManager : MonoBehaviour
 		float z = ctrl.transform.position.z;
 		foreach ( GameObject blocker in GameObject.FindGameObjectsWithTag( "BlockInput" ) )
 		{
-			if ( blocker.activeInHierarchy && blocker.transform.position.z < z )
+			if ( blocker.transform.position.z < z )
 			{
 				return false;
 			}

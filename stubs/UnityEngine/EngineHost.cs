@@ -72,7 +72,6 @@ namespace UnityEngine
 			s_Components.Clear();
 			s_Behaviours.Clear();
 			s_PendingAwake.Clear();
-			s_PendingDestroy.Clear();
 			s_Invokes.Clear();
 			s_Coroutines.Clear();
 			s_Scenes.Clear();
@@ -345,7 +344,8 @@ namespace UnityEngine
 			}
 		}
 
-		private static void CollectHierarchy(GameObject go, List<GameObject> list)
+		// The object and everything under it, parents before their children.
+		internal static void CollectHierarchy(GameObject go, List<GameObject> list)
 		{
 			list.Add(go);
 			foreach (Transform child in go.transform.m_Children)

@@ -171,14 +171,8 @@ namespace UnityEngine
 		// The first live, active object with the tag.
 		public static GameObject FindWithTag(string tag)
 		{
-			foreach (GameObject go in EngineHost.s_Objects)
-			{
-				if (!go.m_Destroyed && go.tag == tag && go.activeInHierarchy)
-				{
-					return go;
-				}
-			}
-			return null;
+			GameObject[] found = FindGameObjectsWithTag(tag);
+			return found.Length > 0 ? found[0] : null;
 		}
 
 		// Every live, active object with the tag.

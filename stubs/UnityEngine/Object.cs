@@ -119,7 +119,7 @@ namespace UnityEngine
 		private static GameObject CloneHierarchy(GameObject root, Dictionary<object, object> map)
 		{
 			List<GameObject> originals = new List<GameObject>();
-			Collect(root, originals);
+			EngineHost.CollectHierarchy(root, originals);
 			List<Component> copies = new List<Component>();
 			foreach (GameObject src in originals)
 			{
@@ -162,15 +162,6 @@ namespace UnityEngine
 			GameObject clone = (GameObject)map[root];
 			clone.name = root.name + "(Clone)";
 			return clone;
-		}
-
-		private static void Collect(GameObject go, List<GameObject> list)
-		{
-			list.Add(go);
-			foreach (Transform child in go.transform.m_Children)
-			{
-				Collect(child.gameObject, list);
-			}
 		}
 
 		private static readonly Dictionary<Type, FieldInfo[]> s_Fields = new Dictionary<Type, FieldInfo[]>();
