@@ -108,7 +108,7 @@ public class MenuTests
 		GameManager.GetInstance().StartNewGame();
 		EngineHost.RunFrames(45);
 		Assert.NotNull(VerbMenuToggle.GetInstance());
-		Assert.True(Game.Press("VerbMenuToggle"[0..^6], "TogglePanel"));
+		Assert.True(Game.Press("VerbMenu", "TogglePanel"));
 		EngineHost.Platform = RuntimePlatform.WindowsPlayer;
 	}
 
