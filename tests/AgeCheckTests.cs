@@ -10,8 +10,7 @@ public class AgeCheckTests
 		Game.Boot();
 		Game.Press("MainMenu", "New");
 		AgeVerification age = Object.FindObjectsOfType<AgeVerification>()[0];
-		EngineHost.Click(new Vector2(10, 10));
-		EngineHost.RunFrames(5);
+		Click();
 		Assert.True(age.m_AgeQueryPanel.activeSelf);
 		Game.Press("AgeVerification", ageGroup);
 		EngineHost.RunFrames(60);
