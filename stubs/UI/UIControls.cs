@@ -201,25 +201,6 @@ public class UIRadioBtn : AutoSpriteControlBase
 		get { return m_Color; }
 		set { m_Color = value; }
 	}
-
-	// A press selects this button and clears the radio buttons beside it.
-	public override void OnPress()
-	{
-		Transform parent = transform.parent;
-		if ( parent != null )
-		{
-			for ( int i = 0; i < parent.childCount; ++i )
-			{
-				UIRadioBtn other = parent.GetChild( i ).GetComponent<UIRadioBtn>();
-				if ( other != null && other != this )
-				{
-					other.Value = false;
-				}
-			}
-		}
-		m_Value = true;
-		Fire();
-	}
 }
 
 public delegate void UITextFieldFocusDelegate( UITextField field );

@@ -63,14 +63,13 @@ public class UIBistateInteractivePanel : MonoBehaviour
 
 	private void RunTransition( int index, bool showing )
 	{
-		EZTransition transition = Transitions.list[index];
 		m_IsTransitioning = true;
-		transition.RunStartDelegates();
-		m_ShowingSet = true;
-		m_IsShowing = showing;
-		transition.ApplyElements( transform );
-		m_IsTransitioning = false;
-		transition.RunEndDelegates();
+		Transitions.list[index].Run( transform, delegate
+		{
+			m_ShowingSet = true;
+			m_IsShowing = showing;
+			m_IsTransitioning = false;
+		} );
 	}
 }
 
@@ -85,16 +84,9 @@ public interface IUIListObject
 	string Text { get; set; }
 }
 
-public class UIListItemContainer : MonoBehaviour, IUIListObject
+// Its Text is the stored text of SpriteRoot.
+public class UIListItemContainer : SpriteRoot, IUIListObject
 {
-	private string m_Text = string.Empty;
-
-	public string Text
-	{
-		get { return m_Text; }
-		set { m_Text = value ?? string.Empty; }
-	}
-
 	public void MakeChild( GameObject child )
 	{
 		child.transform.parent = transform;
@@ -105,16 +97,10 @@ public class UIListItemContainer : MonoBehaviour, IUIListObject
 public class UIScrollList : MonoBehaviour
 {
 	private List<IUIListObject> m_Items = new List<IUIListObject>();
-	private float m_ScrollPosition;
 
 	public int Count
 	{
 		get { return m_Items.Count; }
-	}
-
-	public float ScrollPosition
-	{
-		get { return m_ScrollPosition; }
 	}
 
 	public void AddItem( GameObject itemObject )
@@ -160,8 +146,8 @@ public class UIScrollList : MonoBehaviour
 		}
 	}
 
+	// the list draws nothing, so there is nothing to scroll
 	public void ScrollListTo( float pos )
 	{
-		m_ScrollPosition = Mathf.Clamp01( pos );
 	}
 }

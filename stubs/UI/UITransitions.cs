@@ -89,24 +89,16 @@ public class EZTransition
 		m_EndDelegates.Add( del );
 	}
 
-	public void RunStartDelegates()
+	private void RunDelegates( List<EZTransitionDelegate> delegates )
 	{
-		foreach ( EZTransitionDelegate del in m_StartDelegates.ToArray() )
-		{
-			del( this );
-		}
-	}
-
-	public void RunEndDelegates()
-	{
-		foreach ( EZTransitionDelegate del in m_EndDelegates.ToArray() )
+		foreach ( EZTransitionDelegate del in delegates.ToArray() )
 		{
 			del( this );
 		}
 	}
 
 	// Puts every element's final value on the target.
-	public void ApplyElements( Transform target )
+	private void ApplyElements( Transform target )
 	{
 		foreach ( AnimParams element in m_Elements )
 		{
@@ -127,12 +119,16 @@ public class EZTransition
 		}
 	}
 
-	// Start delegates, elements applied, end delegates.
-	public void Run( Transform target )
+	// Start delegates, then what the runner does once started (a panel changes IsShowing), elements applied, end delegates.
+	public void Run( Transform target, System.Action started = null )
 	{
-		RunStartDelegates();
+		RunDelegates( m_StartDelegates );
+		if ( started != null )
+		{
+			started();
+		}
 		ApplyElements( target );
-		RunEndDelegates();
+		RunDelegates( m_EndDelegates );
 	}
 }
 
