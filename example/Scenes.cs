@@ -167,7 +167,7 @@ public static class Scenes
 		}
 		lm.m_popUp = Button(lm, "showPopUp");
 		lm.m_ok = Button(lm, "RestartGame");
-		lm.m_not = Button(lm, "Cancel");
+		lm.m_not = Button(lm, "hidePopUp"); // No closes the confirmation; the menu stays open
 		lm.m_popUp.Hide(true); // the confirmation shows only once a language is picked
 		lm.m_ok.Hide(true);
 		lm.m_not.Hide(true);

@@ -337,7 +337,6 @@ public class LanguageMenu : MonoBehaviour
 	
 	public void Cancel()
 	{
-		hidePopUp();
 		m_Panel.Hide ();
 	}
 	

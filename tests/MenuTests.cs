@@ -159,9 +159,9 @@ public class MenuTests
 		Assert.False(EngineHost.QuitRequested);
 		Game.Press("LanguageMenu", "toggleLanguageGerman");
 		Assert.Equal("Off", menu.m_German.StateName);
-		// No closes the menu and its confirmation; the back key closes the menu again afterwards
-		Game.Press("LanguageMenu", "Cancel");
-		Game.Press("MainMenu", "Languages");
+		// No closes the confirmation and the menu stays open; the back key then closes the menu
+		Game.Press("LanguageMenu", "hidePopUp");
+		Assert.True(Game.Showing(menu));
 		Assert.False(Game.Press("LanguageMenu", "RestartGame"));
 		Game.Key(KeyCode.Escape);
 		Assert.False(Game.Showing(menu));
