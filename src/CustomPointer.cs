@@ -1,7 +1,7 @@
 // The game's own pointer, written from its callers (GameManager, VerbMenu, VerbMenuToggle). On GameManager's pointer
 // prefab: draws an icon at the mouse position from GameManager's OnGUI (InternalOnGUI): hidden, or the advance icon,
 // or the default icon, or the current verb's icon, in that order of precedence. PulsePointer draws an image at a
-// screen position for a short time, growing as it fades out.
+// screen position for a short time, growing from the icon's size to twice that size.
 using UnityEngine;
 
 public class CustomPointer : MonoBehaviour
