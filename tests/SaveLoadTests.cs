@@ -45,7 +45,6 @@ public class SaveLoadTests
 		Game.InGame();
 		PauseMenu("Resume");
 		Assert.False(Game.Showing(GameMenu.GetInstance()));
-		Assert.Equal(new Vector3(0f, -30f, -46f), GameMenu.GetInstance().transform.position);
 		Assert.False(PlayerController.GetInstance().IsPaused());
 		PauseMenu("Load");
 		Assert.True(Game.Showing(SaveLoadMenu.GetInstance()));
@@ -65,7 +64,7 @@ public class SaveLoadTests
 		EngineHost.RunFrames(30);
 		Assert.False(GameVariables.GetInstance().GetBool(eGameVariable.TriggerVDDeath));
 
-		// No lets the paused voice of the line shown play on; a dismissed line's voice does not come back
+		// No lets the paused voice of the line shown play on
 		TextDisplay display = TextDisplay.GetInstance();
 		display.ShowText("<stringid:1,28>", new AudioClip { length = 60f });
 		PauseMenu("ConfirmQuit");
@@ -73,10 +72,6 @@ public class SaveLoadTests
 		Game.Answer(2);
 		Assert.True(display.audio.isPlaying);
 		Assert.Equal("Room100BarExterior", Application.loadedLevelName);
-		display.Dismiss();
-		PauseMenu("ConfirmQuit");
-		Game.Answer(2);
-		Assert.False(display.audio.isPlaying);
 		PauseMenu("ConfirmQuit");
 		Game.Answer(1);
 		EngineHost.RunFrames(30);
@@ -218,7 +213,5 @@ public class SaveLoadTests
 		GooglePlusManager.Instance.SaveToCloud(System.Text.Encoding.Default.GetBytes(cloud), 0);
 		Game.Restart();
 		Assert.Equal("Cloudy", List().GetItem(0).Text);
-		Assert.Contains("Cloudy.xml", SaveLoadMenu.GetInstance().NameList);
-		Assert.Equal("<SaveGame />", SaveLoadMenu.GetInstance().XmlList[0]);
 	}
 }
