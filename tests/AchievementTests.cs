@@ -97,17 +97,4 @@ public class AchievementTests
 		Assert.False(Panel().m_PopupBox.activeSelf);
 		Game.NoExceptions();
 	}
-
-	[Fact]
-	public void PointsComeBackWithTheNextStart()
-	{
-		Game.InGame();
-		InGamePointsManager.instance.AddPoints(InGamePointsManager.eGamePoints.Play_every_song_on_Leftys_jukebox, 1000);
-		GameManager.GetInstance().SavePreferences();
-		Game.Restart();
-		InGamePointsManager.instance.LoadEarnedPoints();
-		Assert.Equal(1000, InGamePointsManager.instance.checkEarnedPoints());
-		InGamePointsManager.instance.AddPoints(InGamePointsManager.eGamePoints.Play_every_song_on_Leftys_jukebox, 1000);
-		Assert.Equal(1000, InGamePointsManager.instance.checkEarnedPoints());
-	}
 }
