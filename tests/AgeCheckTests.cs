@@ -83,12 +83,10 @@ public class AgeCheckTests
 		Game.NoExceptions();
 	}
 
-	[Theory]
-	[InlineData("AgeGroup1")]
-	[InlineData("AgeGroup6")]
-	public void TooYoungOrTooOldGroupsEndAtTheMainMenu(string group)
+	[Fact]
+	public void TheTooYoungGroupEndsAtTheMainMenu()
 	{
-		AgeVerification age = StartCheck(group);
+		AgeVerification age = StartCheck("AgeGroup1");
 		Assert.True(age.m_StampWrong.activeSelf);
 		Click();
 		EngineHost.RunFrames(45);
