@@ -41,18 +41,13 @@ public class PreferencesTests
 		}
 		GameManager.GetInstance().SetVolume(0.2f);
 		GameManager.GetInstance().SavePreferences();
+		// the preferences were stored by an older version
+		PlayerPrefs.SetString("version", "0.9");
+		PlayerPrefs.Save();
 
-		EngineHost.Reset();
-		GooglePlusManager.Reset();
-		Scenes.RegisterAll();
-		EngineHost.Boot("MainMenu", () =>
-		{
-			Scenes.Startup();
-			GameObject.Find("GameManager").GetComponent<GameManager>().m_VersionString = "2.0";
-		});
-		EngineHost.RunFrames(45);
+		Game.Restart();
 		Assert.Equal(1f, GameManager.GetInstance().GetVolume());
 		Assert.Equal(bought ? "true" : "", PlayerPrefs.GetString("GameIsBought"));
-		Assert.Equal("2.0", PlayerPrefs.GetString("version"));
+		Assert.Equal("1.0", PlayerPrefs.GetString("version"));
 	}
 }
