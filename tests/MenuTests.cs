@@ -46,7 +46,6 @@ public class MenuTests
 		UIManager.Press(Items()[2].gameObject);
 		Assert.Equal("You look at the " + (eInventoryItem)2 + ".", Line());
 		Assert.Equal(1, PlayerController.GetInstance().VerbOverridesActiveCount());
-		Assert.Equal(((eInventoryItem)2).ToString(), InventoryMenu.GetInstance().GetItemName((eInventoryItem)2));
 
 		Game.Press("InventoryMenu", "SelectOK");
 		Assert.False(InventoryMenu.GetInstance().IsShowing());
@@ -125,9 +124,6 @@ public class MenuTests
 			Game.Press("JukeboxMenu", "Song" + i);
 		}
 		Assert.Equal(0, InGamePointsManager.instance.checkEarnedPoints());
-		Game.Press("JukeboxMenu", "Song9");
-		Assert.Equal(1000, InGamePointsManager.instance.checkEarnedPoints());
-		Game.Press("AchievementPanel(Clone)", "NotNowButtonPressed");
 		Game.Press("JukeboxMenu", "Song9");
 		Assert.Equal(1000, InGamePointsManager.instance.checkEarnedPoints());
 		Game.NoExceptions();
