@@ -104,11 +104,19 @@ public class MenuTests
 	{
 		Game.Boot();
 		EngineHost.Platform = RuntimePlatform.Android;
-		GameManager.GetInstance().StartNewGame();
-		EngineHost.RunFrames(45);
-		Assert.NotNull(VerbMenuToggle.GetInstance());
-		Assert.True(Game.Press("VerbMenu", "TogglePanel"));
-		EngineHost.Platform = RuntimePlatform.WindowsPlayer;
+		try
+		{
+			GameManager.GetInstance().StartNewGame();
+			EngineHost.RunFrames(45);
+			Assert.False(Game.Showing(VerbMenu.GetInstance()));
+			Assert.True(UIManager.Press(VerbMenuToggle.GetInstance().gameObject));
+			EngineHost.RunFrames(45);
+			Assert.True(Game.Showing(VerbMenu.GetInstance()));
+		}
+		finally
+		{
+			EngineHost.Platform = RuntimePlatform.WindowsPlayer;
+		}
 	}
 
 	[Fact]
