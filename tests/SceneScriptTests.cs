@@ -50,6 +50,9 @@ public class SceneScriptTests
 		LocalizationManager.changeLanguage(LocalizationManager.Language.Russian);
 		PlayerPrefs.Save();
 		Game.Restart();
+		// a main menu loaded after the start's own swap
+		GameManager.GetInstance().LoadScene("MainMenu");
+		EngineHost.RunFrames(45);
 		SpriteText title = MainMenu.GetInstance().GetComponentInChildren<SpriteText>();
 		Assert.Same(FontManager.m_instance.fontLib[1].txt, title.font);
 	}
