@@ -133,6 +133,8 @@ public class SaveLoadTests
 		ComedianPunchlines.GetInstance().SetPunchlineStatus(5, true);
 		PlayerController.GetInstance().SetVerbState(eVerbState.Do, true);
 		GameObject.Find("Larry").transform.position = new Vector3(3f, -1.5f, -2f);
+		AchievementsManager.GetInstance().EarnAchievement(eAchievement.Busted);
+		Game.Press("AchievementPanel(Clone)", "NotNowButtonPressed");
 		Save("First");
 
 		GameManager.GetInstance().LoadScene("Room300CasinoExterior");
@@ -156,6 +158,17 @@ public class SaveLoadTests
 		Assert.False(GameManager.GetInstance().IsGamePurchased());
 		Assert.NotEqual("true", PlayerPrefs.GetString("GameIsBought"));
 		Game.NoExceptions();
+
+		// loaded in a new start, the save brings back the achievement earned before it: only another one shows
+		Game.Restart();
+		Game.Press("MainMenu", "Load");
+		Select("First");
+		Game.Press("SaveLoadPanel(Clone)", "ConfirmLoad");
+		EngineHost.RunFrames(45);
+		AchievementsManager.GetInstance().EarnAchievement(eAchievement.Busted);
+		Assert.False(AchievementPanel.m_This.m_PopupBox.activeSelf);
+		AchievementsManager.GetInstance().EarnAchievement(eAchievement.RoadRash);
+		Assert.True(AchievementPanel.m_This.m_PopupBox.activeSelf);
 	}
 
 	[Fact]
