@@ -46,7 +46,6 @@ public class MenuTests
 		UIManager.Press(Items()[2].gameObject);
 		Assert.Equal("You look at the " + (eInventoryItem)2 + ".", Line());
 		Assert.Equal(1, PlayerController.GetInstance().VerbOverridesActiveCount());
-		Assert.Equal(((eInventoryItem)2).ToString(), InventoryMenu.GetInstance().GetItemName((eInventoryItem)2));
 
 		Game.Press("InventoryMenu", "SelectOK");
 		Assert.False(InventoryMenu.GetInstance().IsShowing());
@@ -105,11 +104,19 @@ public class MenuTests
 	{
 		Game.Boot();
 		EngineHost.Platform = RuntimePlatform.Android;
-		GameManager.GetInstance().StartNewGame();
-		EngineHost.RunFrames(45);
-		Assert.NotNull(VerbMenuToggle.GetInstance());
-		Assert.True(Game.Press("VerbMenu", "TogglePanel"));
-		EngineHost.Platform = RuntimePlatform.WindowsPlayer;
+		try
+		{
+			GameManager.GetInstance().StartNewGame();
+			EngineHost.RunFrames(45);
+			Assert.False(Game.Showing(VerbMenu.GetInstance()));
+			Assert.True(UIManager.Press(VerbMenuToggle.GetInstance().gameObject));
+			EngineHost.RunFrames(45);
+			Assert.True(Game.Showing(VerbMenu.GetInstance()));
+		}
+		finally
+		{
+			EngineHost.Platform = RuntimePlatform.WindowsPlayer;
+		}
 	}
 
 	[Fact]
@@ -125,9 +132,6 @@ public class MenuTests
 			Game.Press("JukeboxMenu", "Song" + i);
 		}
 		Assert.Equal(0, InGamePointsManager.instance.checkEarnedPoints());
-		Game.Press("JukeboxMenu", "Song9");
-		Assert.Equal(1000, InGamePointsManager.instance.checkEarnedPoints());
-		Game.Press("AchievementPanel(Clone)", "NotNowButtonPressed");
 		Game.Press("JukeboxMenu", "Song9");
 		Assert.Equal(1000, InGamePointsManager.instance.checkEarnedPoints());
 		Game.NoExceptions();

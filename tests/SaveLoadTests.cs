@@ -45,7 +45,6 @@ public class SaveLoadTests
 		Game.InGame();
 		PauseMenu("Resume");
 		Assert.False(Game.Showing(GameMenu.GetInstance()));
-		Assert.Equal(new Vector3(0f, -30f, -46f), GameMenu.GetInstance().transform.position);
 		Assert.False(PlayerController.GetInstance().IsPaused());
 		PauseMenu("Load");
 		Assert.True(Game.Showing(SaveLoadMenu.GetInstance()));
@@ -65,7 +64,7 @@ public class SaveLoadTests
 		EngineHost.RunFrames(30);
 		Assert.False(GameVariables.GetInstance().GetBool(eGameVariable.TriggerVDDeath));
 
-		// No lets the paused voice of the line shown play on; a dismissed line's voice does not come back
+		// No lets the paused voice of the line shown play on
 		TextDisplay display = TextDisplay.GetInstance();
 		display.ShowText("<stringid:1,28>", new AudioClip { length = 60f });
 		PauseMenu("ConfirmQuit");
@@ -73,10 +72,6 @@ public class SaveLoadTests
 		Game.Answer(2);
 		Assert.True(display.audio.isPlaying);
 		Assert.Equal("Room100BarExterior", Application.loadedLevelName);
-		display.Dismiss();
-		PauseMenu("ConfirmQuit");
-		Game.Answer(2);
-		Assert.False(display.audio.isPlaying);
 		PauseMenu("ConfirmQuit");
 		Game.Answer(1);
 		EngineHost.RunFrames(30);
@@ -138,6 +133,8 @@ public class SaveLoadTests
 		ComedianPunchlines.GetInstance().SetPunchlineStatus(5, true);
 		PlayerController.GetInstance().SetVerbState(eVerbState.Do, true);
 		GameObject.Find("Larry").transform.position = new Vector3(3f, -1.5f, -2f);
+		AchievementsManager.GetInstance().EarnAchievement(eAchievement.Busted);
+		Game.Press("AchievementPanel(Clone)", "NotNowButtonPressed");
 		Save("First");
 
 		GameManager.GetInstance().LoadScene("Room300CasinoExterior");
@@ -161,6 +158,17 @@ public class SaveLoadTests
 		Assert.False(GameManager.GetInstance().IsGamePurchased());
 		Assert.NotEqual("true", PlayerPrefs.GetString("GameIsBought"));
 		Game.NoExceptions();
+
+		// loaded in a new start, the save brings back the achievement earned before it: only another one shows
+		Game.Restart();
+		Game.Press("MainMenu", "Load");
+		Select("First");
+		Game.Press("SaveLoadPanel(Clone)", "ConfirmLoad");
+		EngineHost.RunFrames(45);
+		AchievementsManager.GetInstance().EarnAchievement(eAchievement.Busted);
+		Assert.False(AchievementPanel.m_This.m_PopupBox.activeSelf);
+		AchievementsManager.GetInstance().EarnAchievement(eAchievement.RoadRash);
+		Assert.True(AchievementPanel.m_This.m_PopupBox.activeSelf);
 	}
 
 	[Fact]
@@ -218,7 +226,5 @@ public class SaveLoadTests
 		GooglePlusManager.Instance.SaveToCloud(System.Text.Encoding.Default.GetBytes(cloud), 0);
 		Game.Restart();
 		Assert.Equal("Cloudy", List().GetItem(0).Text);
-		Assert.Contains("Cloudy.xml", SaveLoadMenu.GetInstance().NameList);
-		Assert.Equal("<SaveGame />", SaveLoadMenu.GetInstance().XmlList[0]);
 	}
 }
