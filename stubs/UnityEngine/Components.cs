@@ -73,7 +73,6 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) => EngineHost.s_Invokes.Add(new EngineHost.InvokeEntry(this, methodName, Time.time + time, -1f));
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => EngineHost.s_Invokes.Add(new EngineHost.InvokeEntry(this, methodName, Time.time + time, Math.Max(repeatRate, 0f)));
-		public void CancelInvoke() => EngineHost.s_Invokes.RemoveAll(e => ReferenceEquals(e.m_Owner, this));
 		public void CancelInvoke(string methodName) => EngineHost.s_Invokes.RemoveAll(e => ReferenceEquals(e.m_Owner, this) && e.m_Method == methodName);
 
 		// Runs the routine at once up to its first yield; the engine resumes it as the yielded value says.
@@ -179,7 +178,6 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled { get; set; } = true;
 	}
 
 	public class Camera : Behaviour
@@ -209,30 +207,11 @@ namespace UnityEngine
 	{
 	}
 
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute
-	{
-	}
-
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute
 	{
-		public readonly string componentMenu;
-		public AddComponentMenu(string menuName) => componentMenu = menuName;
-	}
-
-	// AddComponent adds the required components first when they are missing.
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute
-	{
-		public readonly Type m_Type0;
-		public readonly Type m_Type1;
-		public RequireComponent(Type requiredComponent) => m_Type0 = requiredComponent;
-
-		public RequireComponent(Type requiredComponent, Type requiredComponent2)
+		public AddComponentMenu(string menuName)
 		{
-			m_Type0 = requiredComponent;
-			m_Type1 = requiredComponent2;
 		}
 	}
 }

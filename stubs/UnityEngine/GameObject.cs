@@ -68,18 +68,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in m_Components)
-			{
-				if (type.IsInstanceOfType(c))
-				{
-					return c;
-				}
-			}
-			return null;
-		}
-
 		public Component GetComponent(string typeName)
 		{
 			foreach (Component c in m_Components)
@@ -152,16 +140,6 @@ namespace UnityEngine
 
 		public Component AddComponent(Type type)
 		{
-			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-			{
-				foreach (Type needed in new Type[] { req.m_Type0, req.m_Type1 })
-				{
-					if (needed != null && GetComponent(needed) is null)
-					{
-						AddComponent(needed);
-					}
-				}
-			}
 			Component c = (Component)Activator.CreateInstance(type, true);
 			EngineHost.Attach(this, c);
 			EngineHost.AwakePass();
