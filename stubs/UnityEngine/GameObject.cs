@@ -14,11 +14,6 @@ namespace UnityEngine
 		internal bool m_DontDestroyOnLoad;
 
 		public string tag { get; set; } = "Untagged";
-		public int layer { get; set; }
-
-		public GameObject() : this("New Game Object")
-		{
-		}
 
 		public GameObject(string name)
 		{
@@ -219,7 +214,6 @@ namespace UnityEngine
 			EngineHost.AwakePass();
 		}
 
-		public Transform root => m_Parent is null ? this : m_Parent.root;
 		public int childCount => m_Children.Count;
 		public Transform GetChild(int index) => m_Children[index];
 	}

@@ -125,7 +125,6 @@ namespace UnityEngine
 			{
 				GameObject dst = new GameObject(src.name);
 				dst.tag = src.tag;
-				dst.layer = src.layer;
 				dst.m_ActiveSelf = src.m_ActiveSelf;
 				dst.transform.localPosition = src.transform.localPosition;
 				dst.transform.localRotation = src.transform.localRotation;
