@@ -184,8 +184,6 @@ namespace UnityEngine
 		public static void PressKey(KeyCode key) => Input.PressKey(key);
 		public static void HoldKey(KeyCode key, bool held) => Input.HoldKey(key, held);
 		public static void Click(Vector2 screenPos) => Input.Click(screenPos);
-		public static void SendApplicationPause(bool paused) => SendToAll("OnApplicationPause", paused);
-		public static void SendApplicationFocus(bool focused) => SendToAll("OnApplicationFocus", focused);
 
 		// ---- registry ----
 

@@ -32,7 +32,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
@@ -53,7 +52,6 @@ namespace UnityEngine
 
 		public static bool GetKeyDown(KeyCode key) => s_Down.Contains(key);
 		public static bool GetKey(KeyCode key) => s_Held.Contains(key) || s_Down.Contains(key);
-		public static bool GetMouseButtonDown(int button) => button == 0 && s_MouseDown;
 		public static bool GetMouseButtonUp(int button) => button == 0 && s_MouseUp;
 		public static int touchCount => s_Touches.Length;
 		public static Touch[] touches => (Touch[])s_Touches.Clone();
