@@ -1,4 +1,4 @@
-// Part of the stand-in for the game engine: Vector2, Vector3, Quaternion, Color, Rect, Mathf and a seedable Random.
+// Part of the stand-in for the game engine: Vector2, Vector3, Quaternion, Color, Rect, Mathf and Random.
 using System;
 using System.Globalization;
 
@@ -14,10 +14,6 @@ namespace UnityEngine
 			this.x = x;
 			this.y = y;
 		}
-
-		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
-		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
 	}
 
 	public struct Vector3
@@ -87,10 +83,6 @@ namespace UnityEngine
 			this.a = a;
 		}
 
-		public Color(float r, float g, float b) : this(r, g, b, 1f)
-		{
-		}
-
 		public static Color black => new Color(0f, 0f, 0f, 1f);
 		public static Color white => new Color(1f, 1f, 1f, 1f);
 		public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1f);
@@ -100,8 +92,6 @@ namespace UnityEngine
 			t = Mathf.Clamp01(t);
 			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
 		}
-
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 	}
 
 	public struct Rect
@@ -139,19 +129,6 @@ namespace UnityEngine
 	public static class Random
 	{
 		private static System.Random s_Rng = new System.Random();
-		private static int s_Seed;
-
-		public static void InitState(int seed)
-		{
-			s_Seed = seed;
-			s_Rng = new System.Random(seed);
-		}
-
-		public static int seed
-		{
-			get { return s_Seed; }
-			set { InitState(value); }
-		}
 
 		// min inclusive, max exclusive; min when the range is empty.
 		public static int Range(int min, int max) => max <= min ? min : s_Rng.Next(min, max);

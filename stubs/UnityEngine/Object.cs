@@ -18,7 +18,6 @@ namespace UnityEngine
 			set { m_Name = value; }
 		}
 
-		public override string ToString() => name + " (" + GetType().FullName + ")";
 		internal static bool IsNull(Object o) => o is null || o.m_Destroyed;
 		public static implicit operator bool(Object o) => !IsNull(o);
 
