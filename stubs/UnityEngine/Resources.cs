@@ -2,7 +2,6 @@
 // WWW (file:// reads only, done at once) and WWWForm.
 using System;
 using System.Buffers.Binary;
-using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
@@ -12,13 +11,8 @@ namespace UnityEngine
 	{
 		private readonly byte[] m_Bytes;
 
-		public TextAsset() : this("")
-		{
-		}
-
 		public TextAsset(string text) => m_Bytes = Encoding.UTF8.GetBytes(text);
 		internal TextAsset(byte[] bytes) => m_Bytes = bytes;
-		public byte[] bytes => m_Bytes;
 		public string text => Resources.Decode(m_Bytes);
 	}
 
@@ -120,19 +114,15 @@ namespace UnityEngine
 		}
 	}
 
-	// Reads file:// URLs at construction; other URLs fail with an error (no network in the stand-in).
+	// Reads file:// URLs at construction; other URLs get nothing (no network in the stand-in).
 	public class WWW
 	{
-		public string url { get; private set; }
 		public byte[] bytes { get; private set; }
-		public string error { get; private set; }
 
 		public WWW(string url)
 		{
-			this.url = url;
 			if (!url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
 			{
-				error = "Cannot connect to destination host";
 				return;
 			}
 			string path = Uri.UnescapeDataString(url.Substring("file://".Length));
@@ -141,14 +131,7 @@ namespace UnityEngine
 			{
 				bytes = File.ReadAllBytes(path);
 			}
-			else
-			{
-				error = "Couldn't open file " + path;
-			}
 		}
-
-		public bool isDone => true;
-		public string text => bytes == null ? "" : Resources.Decode(bytes);
 
 		// A new texture made from the downloaded PNG; null when there is none.
 		public Texture2D textureNonReadable
@@ -161,35 +144,15 @@ namespace UnityEngine
 		}
 	}
 
-	// Form fields and files, encoded as multipart/form-data in `data`.
+	// Form fields and files; the stand-in sends nothing, so the form keeps nothing.
 	public class WWWForm
 	{
-		private const string Boundary = "engine-form-boundary";
-		private readonly MemoryStream m_Body = new MemoryStream();
-
-		public void AddField(string fieldName, string value) => Append("--" + Boundary + "\r\nContent-Disposition: form-data; name=\"" + fieldName + "\"\r\n\r\n" + value + "\r\n");
+		public void AddField(string fieldName, string value)
+		{
+		}
 
 		public void AddBinaryData(string fieldName, byte[] contents, string fileName)
 		{
-			Append("--" + Boundary + "\r\nContent-Disposition: form-data; name=\"" + fieldName + "\"; filename=\"" + fileName
-				+ "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
-			m_Body.Write(contents);
-			Append("\r\n");
 		}
-
-		private void Append(string s) => m_Body.Write(Encoding.UTF8.GetBytes(s));
-
-		public byte[] data
-		{
-			get
-			{
-				MemoryStream all = new MemoryStream();
-				m_Body.WriteTo(all);
-				all.Write(Encoding.UTF8.GetBytes("--" + Boundary + "--\r\n"));
-				return all.ToArray();
-			}
-		}
-
-		public Dictionary<string, string> headers => new Dictionary<string, string> { { "Content-Type", "multipart/form-data; boundary=" + Boundary } };
 	}
 }
