@@ -97,15 +97,12 @@ namespace UnityEngine
 
 	public class RenderTexture : Texture
 	{
-		public int depth { get; private set; }
-
 		public static RenderTexture active { get; set; }
 
 		public RenderTexture(int width, int height, int depth)
 		{
 			m_Width = width;
 			m_Height = height;
-			this.depth = depth;
 		}
 	}
 
@@ -161,23 +158,18 @@ namespace UnityEngine
 
 	public static class GUILayout
 	{
-		private static readonly Stack<Rect> s_Areas = new Stack<Rect>();
-		public static void BeginArea(Rect screenRect) => s_Areas.Push(screenRect);
+		public static void BeginArea(Rect screenRect)
+		{
+		}
 
 		public static void EndArea()
 		{
-			if (s_Areas.Count > 0)
-			{
-				s_Areas.Pop();
-			}
 		}
 	}
 
 	public struct Resolution
 	{
 		public int width;
-		public int height;
-		public int refreshRate;
 	}
 
 	public static class SleepTimeout
@@ -191,7 +183,7 @@ namespace UnityEngine
 		public static int width => 1024;
 		public static int height => 768;
 		public static float dpi => 0f;
-		public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
+		public static Resolution currentResolution => new Resolution { width = width };
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 	}
 
