@@ -53,7 +53,7 @@ public abstract class AutoSpriteControlBase : SpriteRoot, IUIObject
 		}
 		if ( scriptWithMethodToInvoke != null && !string.IsNullOrEmpty( methodToInvoke ) )
 		{
-			InvokeByName( scriptWithMethodToInvoke, methodToInvoke );
+			EngineHost.SendOrLog( scriptWithMethodToInvoke, methodToInvoke, Debug.LogWarning );
 		}
 		foreach ( EZValueChangedDelegate del in m_ValueChangedDelegates.ToArray() )
 		{
@@ -66,17 +66,6 @@ public abstract class AutoSpriteControlBase : SpriteRoot, IUIObject
 				EngineHost.Report( e );
 			}
 		}
-	}
-
-	private static void InvokeByName( MonoBehaviour script, string method )
-	{
-		if ( EngineHost.FindMethod( script.GetType(), method, 0 ) == null )
-		{
-			Debug.LogWarning( "Trying to Invoke method: " + script.GetType().Name + "." + method + " couldn't be called." );
-			return;
-		}
-		// the engine's message sending: what a script throws is logged and the game goes on
-		EngineHost.Send( script, method );
 	}
 }
 

@@ -436,6 +436,19 @@ namespace UnityEngine
 			}
 		}
 
+		// Calls a script method without arguments by name, or logs with `log` that it couldn't be called.
+		internal static void SendOrLog(MonoBehaviour b, string name, Action<object> log)
+		{
+			if (FindMethod(b.GetType(), name, 0) == null)
+			{
+				log("Trying to Invoke method: " + b.GetType().Name + "." + name + " couldn't be called.");
+			}
+			else
+			{
+				Send(b, name);
+			}
+		}
+
 		private static void SendToAll(string name, object arg)
 		{
 			foreach (MonoBehaviour b in s_Behaviours.ToArray())
@@ -501,14 +514,7 @@ namespace UnityEngine
 				{
 					e.m_Due += e.m_Rate;
 				}
-				if (FindMethod(e.m_Owner.GetType(), e.m_Method, 0) == null)
-				{
-					Debug.LogError("Trying to Invoke method: " + e.m_Owner.GetType().Name + "." + e.m_Method + " couldn't be called.");
-				}
-				else
-				{
-					Send(e.m_Owner, e.m_Method);
-				}
+				SendOrLog(e.m_Owner, e.m_Method, Debug.LogError);
 			}
 		}
 
