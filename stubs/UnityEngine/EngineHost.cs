@@ -59,14 +59,7 @@ namespace UnityEngine
 			{
 				DestroyNow(go);
 			}
-			foreach (GameObject go in s_Prefabs)
-			{
-				go.m_Destroyed = true;
-				foreach (Component c in go.m_Components)
-				{
-					c.m_Destroyed = true;
-				}
-			}
+			s_Prefabs.ForEach(MarkDestroyed);
 			s_Objects.Clear();
 			s_Prefabs.Clear();
 			s_Components.Clear();
@@ -314,14 +307,7 @@ namespace UnityEngine
 					parent.m_Children.Remove(go.transform);
 					go.transform.m_Parent = null;
 				}
-				foreach (GameObject g in all)
-				{
-					g.m_Destroyed = true;
-					foreach (Component c in g.m_Components)
-					{
-						c.m_Destroyed = true;
-					}
-				}
+				all.ForEach(MarkDestroyed);
 			}
 			else if (obj is Component comp)
 			{
@@ -339,6 +325,15 @@ namespace UnityEngine
 			else
 			{
 				obj.m_Destroyed = true;
+			}
+		}
+
+		private static void MarkDestroyed(GameObject go)
+		{
+			go.m_Destroyed = true;
+			foreach (Component c in go.m_Components)
+			{
+				c.m_Destroyed = true;
 			}
 		}
 
