@@ -136,10 +136,7 @@ namespace UnityEngine
 		internal override void OnCloned()
 		{
 			base.OnCloned();
-			m_Playing = false;
-			m_Paused = false;
-			m_Delay = 0f;
-			time = 0f;
+			Stop();
 		}
 	}
 }
