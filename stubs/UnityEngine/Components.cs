@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -186,20 +187,7 @@ namespace UnityEngine
 		public RenderTexture targetTexture { get; set; }
 
 		// The first enabled camera on a live, active object tagged "MainCamera".
-		public static Camera main
-		{
-			get
-			{
-				foreach (Component c in EngineHost.s_Components)
-				{
-					if (c is Camera cam && !cam.m_Destroyed && cam.enabled && cam.gameObject.tag == "MainCamera" && cam.gameObject.activeInHierarchy)
-					{
-						return cam;
-					}
-				}
-				return null;
-			}
-		}
+		public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(cam => cam.enabled && cam.gameObject.tag == "MainCamera");
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]

@@ -2,6 +2,7 @@
 // position = parent's position + localPosition; parents' rotation and scale are ignored).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -149,31 +150,10 @@ namespace UnityEngine
 		}
 
 		// Every live, active object with the tag.
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> found = new List<GameObject>();
-			foreach (GameObject go in EngineHost.s_Objects)
-			{
-				if (!go.m_Destroyed && go.tag == tag && go.activeInHierarchy)
-				{
-					found.Add(go);
-				}
-			}
-			return found.ToArray();
-		}
+		public static GameObject[] FindGameObjectsWithTag(string tag) => FindObjectsOfType<GameObject>().Where(go => go.tag == tag).ToArray();
 
 		// The first live, active object with the name.
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject go in EngineHost.s_Objects)
-			{
-				if (!go.m_Destroyed && go.name == name && go.activeInHierarchy)
-				{
-					return go;
-				}
-			}
-			return null;
-		}
+		public static GameObject Find(string name) => FindObjectsOfType<GameObject>().FirstOrDefault(go => go.name == name);
 	}
 
 	public class Transform : Component

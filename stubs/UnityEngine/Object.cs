@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -83,32 +84,11 @@ namespace UnityEngine
 
 		public static Object[] FindObjectsOfType(Type type, bool includeInactive = false)
 		{
-			List<Object> found = new List<Object>();
-			if (type == typeof(GameObject))
-			{
-				foreach (GameObject go in EngineHost.s_Objects)
-				{
-					if (!go.m_Destroyed && (includeInactive || go.activeInHierarchy))
-					{
-						found.Add(go);
-					}
-				}
-			}
-			else
-			{
-				foreach (Component c in EngineHost.s_Components)
-				{
-					if (!c.m_Destroyed && type.IsInstanceOfType(c) && (includeInactive || c.gameObject.activeInHierarchy))
-					{
-						found.Add(c);
-					}
-				}
-			}
-			Array arr = Array.CreateInstance(type, found.Count);
-			for (int i = 0; i < found.Count; i++)
-			{
-				arr.SetValue(found[i], i);
-			}
+			IEnumerable<Object> all = type == typeof(GameObject) ? EngineHost.s_Objects : EngineHost.s_Components;
+			Object[] found = all.Where(o => !o.m_Destroyed && type.IsInstanceOfType(o)
+				&& (includeInactive || (o as GameObject ?? ((Component)o).gameObject).activeInHierarchy)).ToArray();
+			Array arr = Array.CreateInstance(type, found.Length);
+			found.CopyTo(arr, 0);
 			return (Object[])arr;
 		}
 
