@@ -43,9 +43,7 @@ namespace UnityEngine
 				}
 				else if (ext == ".png")
 				{
-					Texture2D tex = new Texture2D(2, 2);
-					tex.LoadImage(data);
-					result = tex;
+					result = LoadTexture(data) ?? new Texture2D(2, 2);
 				}
 				else
 				{
@@ -63,6 +61,13 @@ namespace UnityEngine
 			{
 				return reader.ReadToEnd();
 			}
+		}
+
+		// A new texture made from the PNG; null when the data is not a PNG.
+		internal static Texture2D LoadTexture(byte[] data)
+		{
+			Texture2D tex = new Texture2D(2, 2);
+			return tex.LoadImage(data) ? tex : null;
 		}
 
 		// Seconds = size of the "data" chunk / byte rate of the "fmt " chunk.
@@ -134,14 +139,7 @@ namespace UnityEngine
 		}
 
 		// A new texture made from the downloaded PNG; null when there is none.
-		public Texture2D textureNonReadable
-		{
-			get
-			{
-				Texture2D tex = new Texture2D(2, 2);
-				return bytes != null && tex.LoadImage(bytes) ? tex : null;
-			}
-		}
+		public Texture2D textureNonReadable => Resources.LoadTexture(bytes);
 	}
 
 	// Form fields and files; the stand-in sends nothing, so the form keeps nothing.
