@@ -9,7 +9,7 @@ namespace UnityEngine
 {
 	public static class PlayerPrefs
 	{
-		private const string FileName = "PlayerPrefs.txt";
+		private static string FilePath => Path.Combine(EngineHost.DataPath, "PlayerPrefs.txt");
 		private static Dictionary<string, object> s_Values;
 
 		private static Dictionary<string, object> Values
@@ -27,12 +27,11 @@ namespace UnityEngine
 		internal static void Load()
 		{
 			s_Values = new Dictionary<string, object>();
-			string path = Path.Combine(EngineHost.DataPath, FileName);
-			if (!File.Exists(path))
+			if (!File.Exists(FilePath))
 			{
 				return;
 			}
-			foreach (string line in File.ReadAllLines(path, Encoding.UTF8))
+			foreach (string line in File.ReadAllLines(FilePath, Encoding.UTF8))
 			{
 				string[] parts = line.Split('\t');
 				if (parts.Length != 3)
@@ -66,7 +65,7 @@ namespace UnityEngine
 				sb.Append(type).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(value)).Append('\n');
 			}
 			Directory.CreateDirectory(EngineHost.DataPath);
-			File.WriteAllText(Path.Combine(EngineHost.DataPath, FileName), sb.ToString(), new UTF8Encoding(false));
+			File.WriteAllText(FilePath, sb.ToString(), new UTF8Encoding(false));
 		}
 
 		public static int GetInt(string key, int defaultValue = 0)
