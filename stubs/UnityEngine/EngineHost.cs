@@ -59,14 +59,7 @@ namespace UnityEngine
 			{
 				DestroyNow(go);
 			}
-			foreach (GameObject go in s_Prefabs)
-			{
-				go.m_Destroyed = true;
-				foreach (Component c in go.m_Components)
-				{
-					c.m_Destroyed = true;
-				}
-			}
+			s_Prefabs.ForEach(MarkDestroyed);
 			s_Objects.Clear();
 			s_Prefabs.Clear();
 			s_Components.Clear();
@@ -184,8 +177,6 @@ namespace UnityEngine
 		public static void PressKey(KeyCode key) => Input.PressKey(key);
 		public static void HoldKey(KeyCode key, bool held) => Input.HoldKey(key, held);
 		public static void Click(Vector2 screenPos) => Input.Click(screenPos);
-		public static void SendApplicationPause(bool paused) => SendToAll("OnApplicationPause", paused);
-		public static void SendApplicationFocus(bool focused) => SendToAll("OnApplicationFocus", focused);
 
 		// ---- registry ----
 
@@ -316,14 +307,7 @@ namespace UnityEngine
 					parent.m_Children.Remove(go.transform);
 					go.transform.m_Parent = null;
 				}
-				foreach (GameObject g in all)
-				{
-					g.m_Destroyed = true;
-					foreach (Component c in g.m_Components)
-					{
-						c.m_Destroyed = true;
-					}
-				}
+				all.ForEach(MarkDestroyed);
 			}
 			else if (obj is Component comp)
 			{
@@ -341,6 +325,15 @@ namespace UnityEngine
 			else
 			{
 				obj.m_Destroyed = true;
+			}
+		}
+
+		private static void MarkDestroyed(GameObject go)
+		{
+			go.m_Destroyed = true;
+			foreach (Component c in go.m_Components)
+			{
+				c.m_Destroyed = true;
 			}
 		}
 
@@ -438,6 +431,19 @@ namespace UnityEngine
 			}
 		}
 
+		// Calls a script method without arguments by name, or logs with `log` that it couldn't be called.
+		internal static void SendOrLog(MonoBehaviour b, string name, Action<object> log)
+		{
+			if (FindMethod(b.GetType(), name, 0) == null)
+			{
+				log("Trying to Invoke method: " + b.GetType().Name + "." + name + " couldn't be called.");
+			}
+			else
+			{
+				Send(b, name);
+			}
+		}
+
 		private static void SendToAll(string name, object arg)
 		{
 			foreach (MonoBehaviour b in s_Behaviours.ToArray())
@@ -503,14 +509,7 @@ namespace UnityEngine
 				{
 					e.m_Due += e.m_Rate;
 				}
-				if (FindMethod(e.m_Owner.GetType(), e.m_Method, 0) == null)
-				{
-					Debug.LogError("Trying to Invoke method: " + e.m_Owner.GetType().Name + "." + e.m_Method + " couldn't be called.");
-				}
-				else
-				{
-					Send(e.m_Owner, e.m_Method);
-				}
+				SendOrLog(e.m_Owner, e.m_Method, Debug.LogError);
 			}
 		}
 

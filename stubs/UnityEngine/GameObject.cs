@@ -2,6 +2,7 @@
 // position = parent's position + localPosition; parents' rotation and scale are ignored).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -14,11 +15,6 @@ namespace UnityEngine
 		internal bool m_DontDestroyOnLoad;
 
 		public string tag { get; set; } = "Untagged";
-		public int layer { get; set; }
-
-		public GameObject() : this("New Game Object")
-		{
-		}
 
 		public GameObject(string name)
 		{
@@ -66,18 +62,6 @@ namespace UnityEngine
 				}
 			}
 			return default(T);
-		}
-
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in m_Components)
-			{
-				if (type.IsInstanceOfType(c))
-				{
-					return c;
-				}
-			}
-			return null;
 		}
 
 		public Component GetComponent(string typeName)
@@ -152,16 +136,6 @@ namespace UnityEngine
 
 		public Component AddComponent(Type type)
 		{
-			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-			{
-				foreach (Type needed in new Type[] { req.m_Type0, req.m_Type1 })
-				{
-					if (needed != null && GetComponent(needed) is null)
-					{
-						AddComponent(needed);
-					}
-				}
-			}
 			Component c = (Component)Activator.CreateInstance(type, true);
 			EngineHost.Attach(this, c);
 			EngineHost.AwakePass();
@@ -176,31 +150,10 @@ namespace UnityEngine
 		}
 
 		// Every live, active object with the tag.
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> found = new List<GameObject>();
-			foreach (GameObject go in EngineHost.s_Objects)
-			{
-				if (!go.m_Destroyed && go.tag == tag && go.activeInHierarchy)
-				{
-					found.Add(go);
-				}
-			}
-			return found.ToArray();
-		}
+		public static GameObject[] FindGameObjectsWithTag(string tag) => FindObjectsOfType<GameObject>().Where(go => go.tag == tag).ToArray();
 
 		// The first live, active object with the name.
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject go in EngineHost.s_Objects)
-			{
-				if (!go.m_Destroyed && go.name == name && go.activeInHierarchy)
-				{
-					return go;
-				}
-			}
-			return null;
-		}
+		public static GameObject Find(string name) => FindObjectsOfType<GameObject>().FirstOrDefault(go => go.name == name);
 	}
 
 	public class Transform : Component
@@ -241,7 +194,6 @@ namespace UnityEngine
 			EngineHost.AwakePass();
 		}
 
-		public Transform root => m_Parent is null ? this : m_Parent.root;
 		public int childCount => m_Children.Count;
 		public Transform GetChild(int index) => m_Children[index];
 	}
