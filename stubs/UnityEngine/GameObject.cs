@@ -194,7 +194,6 @@ namespace UnityEngine
 			EngineHost.AwakePass();
 		}
 
-		public int childCount => m_Children.Count;
 		public Transform GetChild(int index) => m_Children[index];
 	}
 }
