@@ -446,10 +446,11 @@ public class AgeVerification : MonoBehaviour
 
         m_QuestionCount++;
 
-        // m_QuestionCount starts at -1, so the first call reads entry 0.
-        int currentQuestion = m_QuestionNumbers[m_QuestionCount];
+        // m_QuestionCount starts at -1, so the first call reads entry 0. Past the last entry
+        // the question number reads as 0.
+        int currentQuestion = m_QuestionCount < m_TotalQuestions ? m_QuestionNumbers[m_QuestionCount] : 0;
 
-        // An entry outside 1 to 50 sends the queue back to its first entry.
+        // An entry outside 1 to 50, or the end of the queue, sends the queue back to its first entry.
         if (currentQuestion < 1 || currentQuestion > m_TotalQuestions)
         {
             m_QuestionCount = 0;

@@ -80,6 +80,14 @@ public class AgeCheckTests
 		Assert.Equal(LocalizationManager.GetString(45, 333) + "\n\n" + LocalizationManager.GetString(45, 334), age.m_TextDisplayText.text);
 		Click();
 		Assert.NotEqual(first, QuestionId(age));
+
+		// after the last of the 50 questions the queue starts again at the first
+		for (int i = 1; i < 50; i++)
+		{
+			Pick(age, false);
+			Click();
+		}
+		Assert.Equal(first, QuestionId(age));
 		Game.NoExceptions();
 	}
 
