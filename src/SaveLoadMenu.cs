@@ -164,14 +164,14 @@ public class SaveLoadMenu : MonoBehaviour
 			if(length > 0)
 			{
 				int startIndex = 0;
-				int endIndex = 0;
+				int endIndex = -1;
 				bool isMatch = false;
 				
 				for(int i = 0;  i < tabletext.Length - 1; ++i)
 				{
 					
 					if(tabletext[i] == saveName) { startIndex = i;  isMatch = true;}
-					if(tabletext[i].Contains(".xml") && isMatch) {endIndex = i-1; }
+					if(isMatch && i == startIndex + 3) {endIndex = i; }
 					
 				}
 				
@@ -193,9 +193,10 @@ public class SaveLoadMenu : MonoBehaviour
 				
 				Debug.Log("Removed new string " + newString);
 				
-				if(newString != null)
+				if(endIndex > -1)
 				{
 					GooglePlusManager.Instance.SaveToCloud(System.Text.Encoding.Default.GetBytes(newString), 0);
+					StringFromCloud = newString;
 				}
 				
 			}

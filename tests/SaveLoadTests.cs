@@ -218,13 +218,32 @@ public class SaveLoadTests
 		Game.NoExceptions();
 	}
 
-	[Fact]
-	public void ACloudListLoadedAfterSignInIsShown()
+	static string CloudRecord(string name)
 	{
-		Game.Boot();
-		string cloud = "Cloudy.xml/IsI/" + DateTime.Now.ToString() + "/IsI/<SaveGame />/IsI/" + Convert.ToBase64String(new Texture2D(8, 5).EncodeToPNG()) + "/IsI/";
-		GooglePlusManager.Instance.SaveToCloud(System.Text.Encoding.Default.GetBytes(cloud), 0);
+		return name + ".xml/IsI/" + DateTime.Now.ToString() + "/IsI/<SaveGame />/IsI/" + Convert.ToBase64String(new Texture2D(8, 5).EncodeToPNG()) + "/IsI/";
+	}
+
+	[Fact]
+	public void ACloudListLoadedAfterSignInIsShownAndADeleteTakesOnlyItsRecordFromTheCloud()
+	{
+		string data = Game.Boot();
+		string rainy = CloudRecord("Rainy");
+		GooglePlusManager.Instance.SaveToCloud(System.Text.Encoding.Default.GetBytes(CloudRecord("Cloudy") + rainy + CloudRecord("Sunny")), 0);
+		File.WriteAllText(Path.Combine(data, "Cloud.xml"), "<SaveGame />");
 		Game.Restart();
-		Assert.Equal("Cloudy", List().GetItem(0).Text);
+		Assert.Equal(4, List().Count);
+
+		// a local save named like a part of a cloud record, then the first and the last cloud record
+		foreach (string name in new string[] { "Cloud", "Cloudy", "Sunny" })
+		{
+			Game.Press("MainMenu", "Load");
+			Select(name);
+			Game.Press("SaveLoadPanel(Clone)", "ConfirmDelete");
+			Game.Answer(1);
+			Game.Press("SaveLoadPanel(Clone)", "Cancel");
+		}
+		Assert.Equal(1, List().Count);
+		Assert.Equal(rainy, File.ReadAllText(Path.Combine(data, "cloud_slot0.bin")));
+		Game.NoExceptions();
 	}
 }
