@@ -125,7 +125,7 @@ public static class Program
 		UIBistateInteractivePanel panel = go.GetComponent<UIBistateInteractivePanel>();
 		SpriteText text = go.GetComponent<SpriteText>() ?? go.GetComponentInChildren<SpriteText>();
 		UIStateToggleBtn toggle = go.GetComponent<UIStateToggleBtn>();
-		Console.WriteLine(go.name + ": " + (go.activeInHierarchy ? "active" : "inactive") + (panel == null ? "" : panel.IsShowing ? ", showing" : ", hidden")
+		Console.WriteLine(go.name + ": " + (go.activeInHierarchy ? "active" : "inactive") + (panel == null ? "" : (panel.IsShowing ? ", showing" : ", hidden") + " at " + go.transform.position)
 			+ (toggle == null ? "" : ", state " + toggle.StateName + (string.IsNullOrEmpty(toggle.Text) ? "" : ", label \"" + toggle.Text + "\"")) + (text == null ? "" : ", text \"" + LocalizationManager.LocalizeString(text.text) + "\""));
 	}
 

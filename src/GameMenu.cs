@@ -70,7 +70,7 @@ void Start()
     // TransitionStartDelegate matches on those names.
     AnimParams animParams = trans.AddElement(EZAnimation.ANIM_TYPE.POSITION);
     animParams.easing = EZAnimation.EASING_TYPE.Linear;
-    animParams.mode = EZAnimation.ANIM_MODE.To;
+    animParams.mode = EZAnimation.ANIM_MODE.FromTo;
     animParams.vec = outPos;
     animParams.vec2 = inPos;
     trans.AddTransitionStartDelegate(TransitionStartDelegate);
@@ -79,7 +79,7 @@ void Start()
     trans = m_Panel.Transitions.list[2];//"Dismiss Forward"
     animParams = trans.AddElement(EZAnimation.ANIM_TYPE.POSITION);
     animParams.easing = EZAnimation.EASING_TYPE.Linear;
-    animParams.mode = EZAnimation.ANIM_MODE.To;
+    animParams.mode = EZAnimation.ANIM_MODE.FromTo;
     animParams.vec = inPos;
     animParams.vec2 = outPos;
     trans.AddTransitionStartDelegate(TransitionStartDelegate);

@@ -54,7 +54,7 @@ void Start()
 	EZTransition trans = m_InventoryPanel.Transitions.list[0];//"Bring In Forward"
     AnimParams animParams = trans.AddElement(EZAnimation.ANIM_TYPE.POSITION);
     animParams.easing = EZAnimation.EASING_TYPE.Linear;
-    animParams.mode = EZAnimation.ANIM_MODE.To;
+    animParams.mode = EZAnimation.ANIM_MODE.FromTo;
     animParams.vec = outPos;
     animParams.vec2 = inPos;
     trans.AddTransitionStartDelegate(TransitionStartDelegate);
@@ -63,7 +63,7 @@ void Start()
     trans = m_InventoryPanel.Transitions.list[2];//"Dismiss Forward"
     animParams = trans.AddElement(EZAnimation.ANIM_TYPE.POSITION);
     animParams.easing = EZAnimation.EASING_TYPE.Linear;
-    animParams.mode = EZAnimation.ANIM_MODE.To;
+    animParams.mode = EZAnimation.ANIM_MODE.FromTo;
     animParams.vec = inPos;
     animParams.vec2 = outPos;
     trans.AddTransitionStartDelegate(TransitionStartDelegate);

@@ -102,7 +102,7 @@ public class SaveLoadMenu : MonoBehaviour
 		EZTransition transition = m_Panel.Transitions.list[0];
 		AnimParams animParams = transition.AddElement(EZAnimation.ANIM_TYPE.POSITION_LOCAL);
 		animParams.easing = EZAnimation.EASING_TYPE.Linear;
-		animParams.mode = EZAnimation.ANIM_MODE.To;
+		animParams.mode = EZAnimation.ANIM_MODE.FromTo;
 		animParams.vec = outPos;
 		animParams.vec2 = inPos;
 		transition.AddTransitionStartDelegate(TransitionStartDelegate);
@@ -110,7 +110,7 @@ public class SaveLoadMenu : MonoBehaviour
 		transition = m_Panel.Transitions.list[2];
 		animParams = transition.AddElement(EZAnimation.ANIM_TYPE.POSITION_LOCAL);
 		animParams.easing = EZAnimation.EASING_TYPE.Linear;
-		animParams.mode = EZAnimation.ANIM_MODE.To;
+		animParams.mode = EZAnimation.ANIM_MODE.FromTo;
 		animParams.vec = inPos;
 		animParams.vec2 = outPos;
 		transition.AddTransitionStartDelegate(TransitionStartDelegate);

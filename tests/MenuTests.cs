@@ -36,6 +36,7 @@ public class MenuTests
 		Assert.Equal(2, InventoryMenu.GetInstance().m_List.GetItem(1).gameObject.GetComponentsInChildren<UIListButton>().Length);
 
 		OpenInventory();
+		Assert.Equal(new Vector3(0f, 0f, -46f), InventoryMenu.GetInstance().transform.position);
 		Assert.Equal(eVerbState.PickUp, PlayerController.GetInstance().GetVerbState());
 		Assert.True(UIManager.Press(Items()[1].gameObject));
 		Assert.Equal((eInventoryItem)1, InventoryManager.GetInstance().GetSelectedItem().itemID);
@@ -49,6 +50,7 @@ public class MenuTests
 
 		Game.Press("InventoryMenu", "SelectOK");
 		Assert.False(InventoryMenu.GetInstance().IsShowing());
+		Assert.Equal(new Vector3(0f, -30f, -46f), InventoryMenu.GetInstance().transform.position);
 		Assert.Equal(eVerbState.Look, PlayerController.GetInstance().GetVerbState());
 	}
 
@@ -124,6 +126,7 @@ public class MenuTests
 	{
 		Game.InGame();
 		Game.Press("JukeboxMenu", "Reveal");
+		Assert.Equal(new Vector3(0f, 0f, -46f), Object.FindObjectsOfType<JukeboxMenu>()[0].transform.position);
 		Game.Press("JukeboxMenu", "Song3");
 		Assert.Contains(MusicManager.GetInstance().GetComponents<AudioSource>(), a => a.isPlaying && a.clip.name == "Song3");
 		Game.Press("JukeboxMenu", "Song3");

@@ -45,9 +45,11 @@ public class SaveLoadTests
 		Game.InGame();
 		PauseMenu("Resume");
 		Assert.False(Game.Showing(GameMenu.GetInstance()));
+		Assert.Equal(new Vector3(0f, -30f, -46f), GameMenu.GetInstance().transform.position);
 		Assert.False(PlayerController.GetInstance().IsPaused());
 		PauseMenu("Load");
 		Assert.True(Game.Showing(SaveLoadMenu.GetInstance()));
+		Assert.Equal(new Vector3(0f, 0f, -46f), SaveLoadMenu.GetInstance().transform.position);
 		Assert.True(SaveLoadMenu.GetInstance().m_TitleLoad.activeSelf);
 		Assert.True(PlayerController.GetInstance().IsPaused());
 		Game.Press("SaveLoadPanel(Clone)", "Cancel");

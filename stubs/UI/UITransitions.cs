@@ -45,11 +45,10 @@ public class AnimParams
 		type = animType;
 	}
 
-	// The value the element ends on: To ends on vec, From and FromTo end on vec2; a To element given both
-	// points (the menus' slides between their hidden and shown places) ends on vec2 as FromTo does.
+	// The value the element ends on: To ends on vec, From and FromTo end on vec2.
 	public Vector3 FinalValue
 	{
-		get { return mode == EZAnimation.ANIM_MODE.To && vec2 == Vector3.zero ? vec : vec2; }
+		get { return mode == EZAnimation.ANIM_MODE.To ? vec : vec2; }
 	}
 }
 
