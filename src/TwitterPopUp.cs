@@ -2,7 +2,8 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 
 /// <summary>
-/// Single PIN-entry popup. The first instance wins, and any later copy destroys itself in Awake.
+/// Single PIN-entry popup. The first instance wins, and any later copy made while it exists
+/// destroys itself in Awake.
 /// </summary>
 public class TwitterPopUp : MonoBehaviour
 {
@@ -20,9 +21,9 @@ public class TwitterPopUp : MonoBehaviour
 	public static TwitterPopUp m_This = null;
     private void Awake()
     {
-        // The flag is static, so it outlives scene loads. Any popup created later is destroyed
-        // before it can overwrite m_This.
-        if (_instanceFound)
+        // The flag is static, so it outlives scene loads. Any popup created while the first one
+        // still exists is destroyed before it can overwrite m_This.
+        if (_instanceFound && m_This != null)
         {
             Destroy(gameObject);
             return;

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -34,7 +33,6 @@ public static class Game
 		GooglePlusManager.Reset();
 		Facebook.FB.Logout();
 		Facebook.FB.Posts.Clear();
-		typeof(TwitterPopUp).GetField("_instanceFound", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		Scenes.RegisterAll();
 		EngineHost.Boot("MainMenu", Scenes.Startup);
 		EngineHost.RunFrames(frames);

@@ -68,8 +68,11 @@ public class SocialTests
 	[Fact]
 	public void ThePinFieldKeepsDigitsOnly()
 	{
+		// the popup of a new start is the one in use, the first start's having been destroyed
 		Game.Boot();
+		Game.Restart();
 		TwitterPopUp popup = TwitterPopUp.m_This;
+		Assert.True(popup);
 		UIManager.Type(popup.m_PINInput.gameObject, "12a-3 4");
 		Assert.Equal("1234", popup.m_PINInput.Text);
 	}
