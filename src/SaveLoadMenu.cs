@@ -673,7 +673,8 @@ public class SaveLoadMenu : MonoBehaviour
 		
 		// save image
 		Texture2D saveImage = new Texture2D(rt.width, rt.height, TextureFormat.RGB24, false);
-		saveImage.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+		saveImage.ReadPixels(new Rect(0, 0, rt.width, rt.height), 0, 0);
+		saveImage.Apply();
 		
 		// clean up save camera
 		RenderTexture.active = null;

@@ -89,6 +89,7 @@ public class SaveLoadTests
 		GameVariables.GetInstance().UpdateString(eGameVariable.DrinkChoiceName, "Wine");
 		InventoryManager.GetInstance().SetItemState(eInventoryItem.Wine, eInventoryItemState.InInventory);
 		Save("My game!?");
+		Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
 		string xml = Path.Combine(Application.persistentDataPath, "My game.xml");
 		Assert.True(File.Exists(xml));
 		byte[] png = File.ReadAllBytes(Path.Combine(Application.persistentDataPath, "My game.png"));

@@ -51,8 +51,15 @@ namespace UnityEngine
 		}
 
 		// Copies from the active render target; the stand-in draws nothing there, so the area becomes opaque black.
+		// A rectangle beyond the active render texture is an error: it is logged and nothing is read.
 		public void ReadPixels(Rect source, int destX, int destY)
 		{
+			RenderTexture target = RenderTexture.active;
+			if (target != null && (source.x + source.width > target.width || source.y + source.height > target.height))
+			{
+				Debug.LogError("Trying to read pixels out of bounds");
+				return;
+			}
 			m_LoadedPng = null;
 			for (int y = 0; y < (int)source.height; y++)
 			{
@@ -70,6 +77,11 @@ namespace UnityEngine
 					}
 				}
 			}
+		}
+
+		// Nothing is drawn, so there is nothing to upload.
+		public void Apply()
+		{
 		}
 
 		// A PNG of the texture's size and pixels (an image given to LoadImage comes back as it was).
