@@ -298,7 +298,7 @@ public class SaveLoadMenu : MonoBehaviour
 					string imgPath =  "file:///" + Application.persistentDataPath + "/" + tempString.Replace(" ", "%20") + ".png";
 					// create the WWW form to read the file
 					WWW www = new WWW(imgPath);
-					
+					while (!www.isDone) { }
 					ImageList.Add(www.textureNonReadable);
 				}
 			}
@@ -315,7 +315,7 @@ public class SaveLoadMenu : MonoBehaviour
 					string imgPath =  "file:///" + Application.persistentDataPath + "/" + tempString.Replace(" ", "%20") + ".png";
 					// create the WWW form to read the file
 					WWW www = new WWW(imgPath);
-					
+					while (!www.isDone) { }
 					ImageList.Add(www.textureNonReadable);
 			}
 		}
@@ -454,7 +454,7 @@ public class SaveLoadMenu : MonoBehaviour
 				string imgPath =  "file:///" + Application.persistentDataPath + "/" + tempString.Replace(" ", "%20") + ".png";
 				// create the WWW form to read the file
 				WWW www = new WWW(imgPath);
-				
+				while (!www.isDone) { }
 				ImageList.Add(www.textureNonReadable);
 			}
 		}
@@ -692,6 +692,7 @@ public class SaveLoadMenu : MonoBehaviour
         string imgPath =  "file:///" + Application.persistentDataPath + "/" + saveName.Replace(" ", "%20") + ".png";
 		// create the WWW form to read the file
         WWW www = new WWW(imgPath);
+        yield return www;
 		
 		if (m_SavedGameList.Count == 0)
 		{

@@ -165,6 +165,7 @@ public class SaveLoadTests
 		// loaded in a new start, the save brings back the achievement earned before it: only another one shows
 		Game.Restart();
 		Game.Press("MainMenu", "Load");
+		Assert.Equal(128, List().GetItem(0).gameObject.GetComponentsInChildren<UIButton>(true)[0].renderer.material.mainTexture.width);
 		Select("First");
 		Game.Press("SaveLoadPanel(Clone)", "ConfirmLoad");
 		EngineHost.RunFrames(45);

@@ -108,7 +108,7 @@ namespace UnityEngine
 
 	public sealed class Coroutine : YieldInstruction
 	{
-		internal enum Wait { NextFrame, Seconds, EndOfFrame, Routine }
+		internal enum Wait { NextFrame, Seconds, EndOfFrame, Routine, Request }
 
 		internal readonly MonoBehaviour m_Owner;
 		internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
@@ -116,6 +116,7 @@ namespace UnityEngine
 		internal float m_ResumeAt;
 		internal int m_YieldFrame;
 		internal Coroutine m_WaitFor;
+		internal WWW m_Request;
 		internal bool m_Done;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)

@@ -564,6 +564,11 @@ namespace UnityEngine
 					co.m_Wait = Coroutine.Wait.Routine;
 					co.m_WaitFor = other;
 				}
+				else if (yielded is WWW request)
+				{
+					co.m_Wait = Coroutine.Wait.Request;
+					co.m_Request = request;
+				}
 				return;
 			}
 		}
@@ -596,7 +601,8 @@ namespace UnityEngine
 				{
 					ready = co.m_Wait != Coroutine.Wait.EndOfFrame && co.m_YieldFrame < Time.frameCount
 						&& (co.m_Wait != Coroutine.Wait.Seconds || Time.time >= co.m_ResumeAt)
-						&& (co.m_Wait != Coroutine.Wait.Routine || co.m_WaitFor.m_Done);
+						&& (co.m_Wait != Coroutine.Wait.Routine || co.m_WaitFor.m_Done)
+						&& (co.m_Wait != Coroutine.Wait.Request || co.m_Request.isDone);
 				}
 				if (ready)
 				{

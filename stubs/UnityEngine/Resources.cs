@@ -1,5 +1,5 @@
 // Part of the stand-in for the game engine: Resources.Load (files under <app folder>/Resources), TextAsset,
-// WWW (file:// reads only, done at once) and WWWForm.
+// WWW (file:// reads only, done when polled) and WWWForm.
 using System;
 using System.Buffers.Binary;
 using System.IO;
@@ -119,27 +119,38 @@ namespace UnityEngine
 		}
 	}
 
-	// Reads file:// URLs at construction; other URLs get nothing (no network in the stand-in).
+	// Reads a file:// URL; other URLs get nothing (no network in the stand-in). The read is not done at construction:
+	// the request finishes the first time it is polled (isDone, or a frame after a coroutine yields it).
 	public class WWW
 	{
-		public byte[] bytes { get; private set; }
+		private readonly string m_Path;
+		private byte[] m_Bytes;
+		private bool m_Done;
 
 		public WWW(string url)
 		{
-			if (!url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+			if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
 			{
-				return;
-			}
-			string path = Uri.UnescapeDataString(url.Substring("file://".Length));
-			path = OperatingSystem.IsWindows() ? path.TrimStart('/') : "/" + path.TrimStart('/');
-			if (File.Exists(path))
-			{
-				bytes = File.ReadAllBytes(path);
+				string path = Uri.UnescapeDataString(url.Substring("file://".Length));
+				m_Path = OperatingSystem.IsWindows() ? path.TrimStart('/') : "/" + path.TrimStart('/');
 			}
 		}
 
-		// A new texture made from the downloaded PNG; null when there is none.
-		public Texture2D textureNonReadable => Resources.LoadTexture(bytes);
+		public bool isDone
+		{
+			get
+			{
+				if (!m_Done && m_Path != null && File.Exists(m_Path))
+				{
+					m_Bytes = File.ReadAllBytes(m_Path);
+				}
+				m_Done = true;
+				return true;
+			}
+		}
+
+		// A new texture made from the downloaded PNG, null when there is none; before the request is done, a blank 8x8 image.
+		public Texture2D textureNonReadable => m_Done ? Resources.LoadTexture(m_Bytes) : new Texture2D(8, 8);
 	}
 
 	// Form fields and files; the stand-in sends nothing, so the form keeps nothing.
