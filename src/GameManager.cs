@@ -916,10 +916,11 @@ public class GameManager : MonoBehaviour
         else
         {
             // Load the XmlDocument from file.
-            FileStream fShLoad = new FileStream
-                (Application.persistentDataPath + "/" + m_LoadingSaveName + ".xml", FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-            xmlDoc.Load(fShLoad);
-            fShLoad.Close();
+            using (FileStream fShLoad = new FileStream
+                (Application.persistentDataPath + "/" + m_LoadingSaveName + ".xml", FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                xmlDoc.Load(fShLoad);
+            }
 
         }
 		// Get the single node form the Xml.

@@ -151,9 +151,10 @@ void Update()
                 // ok go go
                 Restart();
             }
-            else if (TextDisplay.GetInstance())
+            else if (TextDisplay.GetInstance() && TextDisplay.GetInstance().audio.time > 0)
             {
-                // Declining resumes the chatter audio paused by ConfirmQuit.
+                // Declining resumes the chatter audio paused by ConfirmRestart; a paused clip keeps
+                // a nonzero time, so a finished one is not played again.
                 TextDisplay.GetInstance().audio.Play();
             }
             // done with confirmation, she can go back to sleep
@@ -178,7 +179,7 @@ void Update()
                 Quit();
             }
             // she is skeptical or sees this as unfruitful thinking. Admits she's not the largest burst of light in the universe and sulks ..
-            else if (TextDisplay.GetInstance())
+            else if (TextDisplay.GetInstance() && TextDisplay.GetInstance().audio.time > 0)
             {
                 TextDisplay.GetInstance().audio.Play();
             }
@@ -313,6 +314,11 @@ void ConfirmRestart()
 {
     // still not sure why our transitions do not auto-chain...
     gameObject.GetComponent<UIBistateInteractivePanel>().Hide();
+    // the chatter waits while the user decides
+    if (TextDisplay.GetInstance())
+    {
+        TextDisplay.GetInstance().audio.Pause();
+    }
 	// Ask the user to confirm losing her progress and restarting
     m_ConfirmationBox.SetQuestionText("<stringid:1,27>");
     // Button 1 is the confirming choice; Update treats response 1 as restart.

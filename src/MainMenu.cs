@@ -268,12 +268,11 @@ public class MainMenu : MonoBehaviour {
 	private void Quit()
 	{
 		if (_panelStateOn)	return;
+		// A click while input is blocked is ignored and leaves the menu buttons working.
+		if (m_Instance.m_blockInput.activeSelf)	return;
 		_panelStateOn = true;
 		
 		Debug.Log("Click Quit");
-		// _panelStateOn is already set here, so if input is blocked, later menu clicks stay
-		// ignored.
-		if (m_Instance.m_blockInput.activeSelf)	return;
 		
 		ConfirmQuit();
 	}

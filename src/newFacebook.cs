@@ -130,7 +130,7 @@ public class newFacebook : MonoBehaviour {
 	{
 		lastResponse = "Empty Response\n";
 	}
-		
+	Debug.Log(lastResponse);
 	}
 
 }
