@@ -82,11 +82,5 @@ public class ConfirmationBox : MonoBehaviour
 	{
 		m_Response = (int)response;
 		m_Box.SetActive( false );
-
-		// the box is one of the main menu's sub-panels: closing it lets the menu take clicks again
-		if( MainMenu.m_Instance )
-		{
-			MainMenu.m_Instance.PanelOn = false;
-		}
 	}
 }

@@ -141,7 +141,7 @@ public class MainMenu : MonoBehaviour {
 	void Update () 
 	{
 		// GetResponse 0 means no answer yet; 1 is the first button, and any other answer just
-		// closes the box.
+		// closes the box and lets the menu buttons take clicks again.
 		if (m_ConfirmationState == eConfirmationState.ConfirmQuit && m_ConfirmationBox.GetResponse() > 0)
 		{
 			if (m_ConfirmationBox.GetResponse() == 1)
@@ -149,6 +149,7 @@ public class MainMenu : MonoBehaviour {
 			
 			m_ConfirmationBox.ResetResponse();
 			m_ConfirmationState = eConfirmationState.None;
+			_panelStateOn = false;
 		}
 		
 		// The arrow pulses until Facebook login is recorded in PlayerPrefs, then hides for good.

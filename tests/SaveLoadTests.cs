@@ -222,6 +222,21 @@ public class SaveLoadTests
 		Game.NoExceptions();
 	}
 
+	[Fact]
+	public void TheMainMenuButtonsWaitWhileItsLoadPanelAsksToDelete()
+	{
+		Game.InGame();
+		Save("Kept");
+		Game.Restart();
+		Assert.True(Game.Press("MainMenu", "Load"));
+		Select("Kept");
+		Game.Press("SaveLoadPanel(Clone)", "ConfirmDelete");
+		Game.Answer(2);
+		Game.Press("MainMenu", "Options");
+		Assert.False(Game.Showing(OptionsMenu.GetInstance()));
+		Game.NoExceptions();
+	}
+
 	static string CloudRecord(string name)
 	{
 		return name + ".xml/IsI/" + DateTime.Now.ToString() + "/IsI/<SaveGame />/IsI/" + Convert.ToBase64String(new Texture2D(8, 5).EncodeToPNG()) + "/IsI/";
